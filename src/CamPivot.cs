@@ -1,0 +1,85 @@
+using System;
+using Boo.Lang.Runtime;
+using UnityEngine;
+
+[Serializable]
+public class CamPivot : MonoBehaviour
+{
+	public UnityEngine.Transform cam;
+
+	public UnityEngine.Transform cacheTransform;
+
+	public UnityEngine.Touch[] touches;
+
+	[NonSerialized]
+	public static CAMERA_MODES camMode;
+
+	public float sensX;
+
+	public float sensY;
+
+	public float YangleSens;
+
+	public float minY;
+
+	public float maxY;
+
+	public virtual void Start()
+	{
+		camMode = CAMERA_MODES.FREE;
+		cacheTransform = base.transform;
+	}
+
+	public virtual void Update()
+	{
+		touches = Input.touches;
+		// Two fingers always force free mode; FreeOrbitCam drops back to LOCKED once the touch
+		// count changes.
+		if (Input.touchCount == 2)
+		{
+			camMode = CAMERA_MODES.FREE;
+		}
+		CAMERA_MODES mode = camMode;
+		if (mode == CAMERA_MODES.FREE)
+		{
+			FreeOrbitCam();
+		}
+	}
+
+	public virtual void SwitchPlayer()
+	{
+	}
+
+	public virtual void FreeOrbitCam()
+	{
+		Touch touch = default(Touch);
+		Vector2 vector = default(Vector2);
+		if (Input.touchCount == 2)
+		{
+			touch = Input.touches[0];
+			vector = touch.deltaPosition;
+			float y;
+			Vector3 position = cam.position;
+			// Only the first touch steers. Height clamps to [minY, maxY], e.g. y 5 + delta 10 *
+			// sensY 0.1 = 6.
+			position.y = (y = Mathf.Clamp(cam.position.y + vector.y * sensY, minY, maxY));
+			Vector3 position2;
+			cam.position = (position2 = position);
+			Debug.Log(RuntimeServices.op_Addition(RuntimeServices.op_Addition(vector.y, "cam altura:"), cam.position.y));
+			base.transform.Rotate(new Vector3(0f, vector.x * sensX, 0f));
+		}
+		else
+		{
+			camMode = CAMERA_MODES.LOCKED;
+		}
+	}
+
+	public virtual void Orbitar()
+	{
+		camMode = CAMERA_MODES.ORBITING;
+	}
+
+	public virtual void Main()
+	{
+	}
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+[System.Serializable]
+public class DontDestroy : MonoBehaviour {
+
+  public void Start () {
+    DontDestroyOnLoad(this.gameObject);
+  }
+}

@@ -1,0 +1,75 @@
+using System;
+using UnityEngine;
+
+[Serializable]
+public class DropShadowDown : MonoBehaviour
+{
+	public GameObject sombraBase;
+
+	public Vector3 rotationOffset;
+
+	private Transform sombra;
+
+	private Renderer cacheRender;
+
+	private RaycastHit hit;
+
+	private Transform cacheTransform;
+
+	private Quaternion rotOffset;
+
+	public float maxDist;
+
+	public LayerMask mask;
+
+	public bool rotateParent;
+
+	public DropShadowDown()
+	{
+		maxDist = 20;
+	}
+
+	public virtual void Start()
+	{
+		GameObject gameObject = null;
+		cacheTransform = base.transform;
+		// The shadow is a separate, unparented object, so OnDestroy must remove it.
+		gameObject = ((GameObject)UnityEngine.Object.Instantiate(sombraBase, Vector3.zero, Quaternion.identity));
+		sombra = gameObject.transform;
+		cacheRender = gameObject.renderer;
+		rotOffset = Quaternion.Euler(rotationOffset);
+	}
+
+	public virtual void LateUpdate()
+	{
+		Debug.DrawRay(cacheTransform.position, -Vector3.up);
+		// Casts straight down up to maxDist, 20 by default, against mask. On a miss the shadow
+		// keeps its last pose.
+		if (Physics.Raycast(cacheTransform.position, -Vector3.up, out hit, maxDist, mask.value))
+		{
+			cacheRender.enabled = true;
+			// Lifted 0.16 units so it sits above the surface that was hit.
+			sombra.position = new Vector3(hit.point.x, hit.point.y + 0.16f, hit.point.z);
+			if (!rotateParent)
+			{
+				sombra.rotation = Quaternion.Euler(hit.normal) * rotOffset;
+			}
+			else
+			{
+				sombra.rotation = Quaternion.Euler(hit.normal.x, hit.normal.y + cacheTransform.rotation.eulerAngles.y, hit.normal.z);
+			}
+		}
+	}
+
+	public virtual void OnDestroy()
+	{
+		if (sombra != null)
+		{
+			UnityEngine.Object.Destroy(sombra.gameObject);
+		}
+	}
+
+	public virtual void Main()
+	{
+	}
+}

@@ -1,0 +1,53 @@
+using UnityEngine;
+using System;
+
+[Serializable]
+public partial class Typewriter : MonoBehaviour{
+    public int textLength;
+    public float charsPerSecond;
+    string fullText;
+    string currText;
+    float totalChars;
+    float currChar;
+    float lineChars;
+    int currLines;
+    public float charsPerLine;
+    public int maxVisibleLines;
+    float timeElapsed;
+    bool isAnimating;
+    TextMesh textMesh;
+    string tmpText;
+    public void Start() => textMesh = (TextMesh)gameObject.GetComponent(typeof (TextMesh));
+    public void FixedUpdate() {
+        bool animatingExpected = true;
+        if (isAnimating == animatingExpected) {
+            AnimateText();
+            textMesh.text = currText;
+        }
+    }
+    public void PrintText(string text) {
+        fullText = text;
+        currText = string.Empty;
+        totalChars = fullText.Length;
+        lineChars = 0;
+        currChar = 0;
+        currLines = 0;
+        isAnimating = true;
+    }
+    /// <summary>
+    /// Adds at most one character per call; leftover time carries over, so 20 chars per second
+    /// gives one every 0.05 seconds.
+    /// </summary>
+    public void AnimateText() {
+        Typewriter typewriter = this;
+        timeElapsed = timeElapsed + Time.deltaTime;
+        // With charsPerSecond 0 the interval is infinite and no character is added.
+        if (!(timeElapsed < 1 / charsPerSecond)) {
+            timeElapsed = timeElapsed - 1 / charsPerSecond;
+            typewriter.AddChar();
+            // Stops after index totalChars minus 1, the last character, is added.
+            if (currChar == totalChars - 1) EndAnimation(); else currChar = currChar + 1;
+        }
+    }
+    public void EndAnimation() => isAnimating = false;
+}

@@ -1,0 +1,18 @@
+using System;
+using UnityEngine;
+
+[Serializable]
+public class WarningSignBossAnimation : MonoBehaviour
+{
+	/// <summary>
+	/// Removes the sign's whole GameObject, children included, at frame end.
+	/// </summary>
+	public virtual void DestroyMe()
+	{
+		UnityEngine.Object.Destroy(base.gameObject);
+	}
+
+	public virtual void Main()
+	{
+	}
+}

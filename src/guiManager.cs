@@ -1,0 +1,14 @@
+using UnityEngine;
+
+
+/// <summary>
+/// Holds no handlers. SendMessage reaches every component on the object.
+/// </summary>
+public class guiManager : MonoBehaviour
+{
+
+	public void Main ()
+	{
+		
+	}
+}
