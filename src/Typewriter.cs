@@ -50,4 +50,22 @@ public partial class Typewriter : MonoBehaviour{
         }
     }
     public void EndAnimation() => isAnimating = false;
+    /// <summary>
+    /// Appends the character at currChar. Once a line holds charsPerLine characters it breaks at its
+    /// next space, and only the last maxVisibleLines lines stay.
+    /// </summary>
+    void AddChar() {
+        if (currChar >= totalChars) return;
+        char c = fullText[(int)currChar];
+        lineChars = lineChars + 1;
+        if (c == ' ' && lineChars > charsPerLine) {
+            currText = currText + "\n";
+            lineChars = 0;
+            currLines = currLines + 1;
+            if (currLines >= maxVisibleLines) {
+                currText = currText.Substring(currText.IndexOf('\n') + 1);
+                currLines = currLines - 1;
+            }
+        } else currText = currText + c;
+    }
 }
