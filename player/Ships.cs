@@ -23,15 +23,31 @@ static class Ships
         go.AddComponent<Rigidbody>().isKinematic = true;
         go.AddComponent<BoxCollider>().size = new Vector3(1.2f, 0.6f, 1);
         go.AddComponent<AudioSource>();
+        Shadow(go);
         return Engine.Prefab(go);
     }
 
-    /// <summary>The sidekick prefab: Satellite, which mounts the sidekick weapon on Start.</summary>
+    /// <summary>DropShadowDown: a blank shadow quad cast straight down onto the level's ground
+    /// collider (layer 9).</summary>
+    static void Shadow(GameObject go)
+    {
+        var shadow = new GameObject(go.name + "Shadow");
+        shadow.AddComponent<MeshRenderer>().material.mainTexture = Make.Art("shadow");
+        var s = go.AddComponent<DropShadowDown>();
+        s.sombraBase = Engine.Prefab(shadow);
+        s.mask = 1 << 9;
+        s.maxDist = 30;
+        s.rotationOffset = new Vector3(90, 0, 0);
+    }
+
+    /// <summary>The sidekick prefab: Satellite, which mounts the sidekick weapon on Start, and its
+    /// drop shadow.</summary>
     public static GameObject Sidekick()
     {
         var go = new GameObject("Drone");
         go.AddComponent<MeshRenderer>().material.mainTexture = Make.Art("drone");
         go.AddComponent<Satellite>().catWeapons = Catalogs.Weapons;
+        Shadow(go);
         return Engine.Prefab(go);
     }
 }

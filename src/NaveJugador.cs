@@ -164,7 +164,7 @@ using UnityEngine;
 				AmmoRefill();
 				GA.API.Design.NewEvent("Player_Get_Bonus_ammo", cacheTransform.position.x, cacheTransform.position.y, cacheTransform.position.z);
 				break;
-			case "coin": 
+			case "money": 
 				GA.API.Design.NewEvent("Player_Get_Bonus_ammo", cacheTransform.position.x, cacheTransform.position.y, cacheTransform.position.z);
 				BonusMoney();
 				break;
