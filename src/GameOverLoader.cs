@@ -48,9 +48,8 @@ public class GameOverLoader : MonoBehaviour
     public virtual void LoadEpisodeEnd()
     {
 
-        // The number is printed without the +1 used on the intro screen: currChapter 1 shows
-        // "EPISODE 1".
-        episodeTitle.PrintText("EPISODE "+CatChapters.currChapter );
+        // currChapter is zero-based, so chapter 0 is shown as "EPISODE 1", as on the intro screen.
+        episodeTitle.PrintText("EPISODE "+(CatChapters.currChapter + 1));
         episodeSubtitle.PrintText(catChapters.chapters[CatChapters.currChapter].name);
         episodeDescription.PrintText(catChapters.chapters[CatChapters.currChapter].episodeEnd);
 
