@@ -2,7 +2,7 @@
 // them: PLAN's small sample of ships, a sidekick, weapons and one chapter. Art is blank.
 using UnityEngine;
 
-static class Catalogs
+public static class Catalogs
 {
     public static CatPlayer Player;
     public static CatWeapons Weapons;
