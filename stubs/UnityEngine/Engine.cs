@@ -30,7 +30,7 @@ namespace UnityEngine
         /// <summary>A clean start: no objects, time 0, input cleared, preferences read from their file.</summary>
         public static void Reset()
         {
-            foreach (var go in objects.ToList()) Kill(go, false);
+            foreach (var go in objects.Where(g => g.transform.parent == null).ToList()) Kill(go, true);
             objects.Clear(); destroyQueue.Clear(); coroutines.Clear();
             pendingLevel = null; Exceptions = 0;
             Time.Reset(); Input.Clear(); PlayerPrefs.Load();
