@@ -273,7 +273,7 @@ static partial class Scenes
         var trail = go.AddComponent<TrailRenderer>();
         trail.enabled = false;
         var m = go.AddComponent<Missile>();
-        m.rail = trail; m.speed = 6; m.turnRate = 3; m.energy = 5;
+        m.rail = trail; m.speed = 4; m.turnRate = 3; m.energy = 5;
         go.AddComponent<TrailManager>().trail = trail;
         return Engine.Prefab(go);
     }
@@ -289,7 +289,7 @@ static partial class Scenes
         if (body) go.AddComponent<Rigidbody>().isKinematic = true;
         var e = go.AddComponent<Enemy>();
         e.hitpoints = hitpoints; e.points = points;
-        e.weapon = EnemyGun(go, gun, oriented, 2.5f);
+        e.weapon = EnemyGun(go, gun, oriented, 3);
         return Engine.Prefab(go);
     }
 
@@ -303,7 +303,7 @@ static partial class Scenes
         boss.masterGame = mg;
         boss.introPath = Points(Make.Obj("BossIntro").transform, "BossIntro", new Vector3(30, 0, 0), new Vector3(14, 0, 0));
         GameObject top = Part(go, "TurretTop", 5, 6), bottom = Part(go, "TurretBottom", -5, 6), core = Part(go, "Core", 0, 10);
-        EnemyWeapon w0a = BossGun(go, d.boss0a, 0), w0b = BossGun(go, d.boss0b, 0), w1a = BossGun(go, d.boss1a, -3), w1b = BossGun(go, d.boss1b, 3);
+        EnemyWeapon w0a = BossGun(go, d.boss0a, 0), w0b = BossGun(go, d.boss0b, 0), w1a = BossGun(go, d.boss1a, -8), w1b = BossGun(go, d.boss1b, 3);
         top.GetComponent<EnemyHitArea>().weaponLinked = w0a.gameObject;
         bottom.GetComponent<EnemyHitArea>().weaponLinked = w0b.gameObject;
         var phasePath = Path("BossPhasePath", new Vector3(16, 0, 0), new Vector3(12, 0, 0)).gameObject;
