@@ -20,7 +20,7 @@ static partial class Scenes
     {
         new LevelData { pathGun = WEAPON_TYPE.GUN, freeGun = WEAPON_TYPE.FIXED_GUN, boss0a = WEAPON_TYPE.TEMPLATE_GUN, boss0b = WEAPON_TYPE.BURST_GUN, boss1a = WEAPON_TYPE.LASER_CANNON, boss1b = WEAPON_TYPE.MISSILE, fighters = 3, bossTotalTime = 60, speed = 1 },
         new LevelData { pathGun = WEAPON_TYPE.GUN, freeGun = WEAPON_TYPE.FIXED_GUN, boss0a = WEAPON_TYPE.TEMPLATE_GUN, boss0b = WEAPON_TYPE.BURST_GUN, boss1a = WEAPON_TYPE.LASER_CANNON, boss1b = WEAPON_TYPE.MISSILE, fighters = 4, bossTotalTime = 60, speed = 1.2f },
-        new LevelData { pathGun = WEAPON_TYPE.BURST_GUN, freeGun = WEAPON_TYPE.FIXED_GUN, oriented = true, boss0a = WEAPON_TYPE.ANIMATION_WEAPON, boss0b = WEAPON_TYPE.GUN, boss1a = WEAPON_TYPE.TEMPLATE_GUN, boss1b = WEAPON_TYPE.MISSILE, fighters = 5, bossTotalTime = 45, speed = 1.5f },
+        new LevelData { pathGun = WEAPON_TYPE.BURST_GUN, freeGun = WEAPON_TYPE.FIXED_GUN, oriented = true, boss0a = WEAPON_TYPE.ANIMATION_WEAPON, boss0b = WEAPON_TYPE.BURST_GUN, boss1a = WEAPON_TYPE.TEMPLATE_GUN, boss1b = WEAPON_TYPE.MISSILE, fighters = 5, bossTotalTime = 45, speed = 1.5f },
     };
 
     static void GameLevel(int n)
