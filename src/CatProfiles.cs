@@ -168,9 +168,7 @@ public class CatProfiles : MonoBehaviour {
 				changeMe = profiles[p].unlockedShips.Join(",")+"";
 				PlayerPrefs.SetString("US"+"-PR"+p, changeMe);
 
-				// Rebuilds the slot's rack from the live dictionary before writing, so whatever is
-				// currently equipped is saved for every slot in the loop.
-				ConvertWeaponsRack(p);
+				// Each slot's own rack is written; SaveProfile converts the live rack of the current one.
 				changeMe = new UnityScript.Lang.Array((IEnumerable)profiles[p].weaponRack).Join(",")+"";
 				print ("PROFILE "+p+" SAVING TO FILE:"+changeMe);
 				PlayerPrefs.SetString("WR"+"-PR"+p, changeMe);

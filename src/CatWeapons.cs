@@ -69,8 +69,8 @@ public class CatWeapons : MonoBehaviour {
     }
   }
   public bool AddWeapon (int index, int numLevel) {
-    // The check uses <=, so a rack that is already full still accepts one more entry.
-    if (weaponsRack.Count <= CatProfiles.catPlayer.playerShips[CatPlayer.currPlayerShip].stats.maxWeaponSlots) {
+    // A full rack (maxWeaponSlots entries) refuses the weapon.
+    if (weaponsRack.Count < CatProfiles.catPlayer.playerShips[CatPlayer.currPlayerShip].stats.maxWeaponSlots) {
       weaponsRack.Add(index+"-"+numLevel, weapons[index].level[numLevel]);
       Debug.Log("WEAPON ADDED IN CATWEAPONS: " +index+" <+>"+numLevel);
       return true;

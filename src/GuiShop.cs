@@ -165,6 +165,7 @@ public class guiShop: MonoBehaviour
                 guiIconWindow.enabled = false;
                 LoadBackgroundShip();
                 sidekickSelection.SetActive(true);
+                LoadSidekick();
                 break;
             case "btnNext":
                 audio.PlayOneShot(sndClick);
@@ -419,6 +420,8 @@ public class guiShop: MonoBehaviour
 
     public virtual void LoadWeapon(int numLevel)
     {
+        // The level on screen is the one Refit, FitWeapon, the rack buttons and Prev act on.
+        weaponLevel = numLevel;
         LoadShipVisor();
         if(weapon!=null)
             Destroy(weapon);
@@ -645,7 +648,12 @@ public class guiShop: MonoBehaviour
     #region SIDEKICK MANAGEMENT
     public virtual void LoadSidekick()
     {
+        if(ship!=null)
+            Destroy(ship);
+        ship = Instantiate(catPlayer.sidekicks[CatPlayer.currSidekick].shopPrefab,shipSpawnPoint.position,shipSpawnPoint.rotation) as GameObject;
 
+        txtName.PrintText(catPlayer.sidekicks[CatPlayer.currSidekick].name);
+        txtDescription.PrintText(catPlayer.sidekicks[CatPlayer.currSidekick].description);
     }
     #endregion
 
