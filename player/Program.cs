@@ -34,12 +34,13 @@ public static class Player
                 Engine.Frame();
                 break;
             case "touch":
-                Input.SetTouches(new Touch
+                // A second finger follows as five more fields: X Y PHASE DX DY.
+                Input.SetTouches(Enumerable.Range(0, Math.Max(1, (a.Length - 1) / 5)).Select(i => new Touch
                 {
-                    position = new Vector2(F(a[1]), F(a[2])),
-                    phase = Enum.Parse<TouchPhase>(a[3], true),
-                    deltaPosition = a.Length > 5 ? new Vector2(F(a[4]), F(a[5])) : Vector2.zero
-                });
+                    position = new Vector2(F(a[1 + 5 * i]), F(a[2 + 5 * i])),
+                    phase = Enum.Parse<TouchPhase>(a[3 + 5 * i], true),
+                    deltaPosition = a.Length > 5 + 5 * i ? new Vector2(F(a[4 + 5 * i]), F(a[5 + 5 * i])) : Vector2.zero
+                }).ToArray());
                 Engine.Frame();
                 break;
             case "key": Input.PressKey(Enum.Parse<KeyCode>(a[1], true)); Engine.Frame(); break;
