@@ -5,18 +5,15 @@ using Xunit;
 public class LevelTests
 {
     /// <summary>A saved profile with chapter 0 at the given stage and a two-weapon rack; Options
-    /// CONTROL tapped taps times (from the default joystick: 1 drag, 2 keyboard); Profile1 resumes
-    /// it in SHOP, then the level is started.</summary>
-    static void ToLevel(string level, int taps, int stage = 0)
+    /// CONTROL tapped taps times (from the joystick: 1 drag, 2 keyboard); Profile1 resumes it in
+    /// SHOP, btnLevel opens the selector and button starts the level.</summary>
+    static void ToLevel(string level, int taps, int stage = 0, string button = "btnStart")
     {
-        Play.Start("s\tNAME-PR0\tACE", "s\tNAME-PR1\tB", "s\tNAME-PR2\tC", "i\tCC-PR0\t0", "i\tCS-PR0\t" + stage,
-            "s\tSEED-PR0\t100", "s\tWR-PR0\t0-0,0-1", "s\tUS-PR0\t0", "s\tUW-PR0\t0-0", "i\tCONTROL_MODE-PR0\t1");
+        Play.Start("s\tNAME-PR0\tACE", "s\tNAME-PR1\tB", "s\tNAME-PR2\tC", "i\tCC-PR0\t0", "i\tCS-PR0\t" + stage, "i\tCONTROL_MODE-PR0\t1",
+            "s\tSEED-PR0\t100", "s\tWR-PR0\t0-0,0-1", "s\tUS-PR0\t0", "s\tUW-PR0\t0-0");
         Play.Do("wait 3", "tap Options", "wait 1");
         for (int i = 0; i < taps; i++) Play.Do("tap CONTROL", "wait 0.1");
-        Play.Do("tap BACK", "wait 1", "tap Start", "tap Profile1", "wait 1");
-        Assert.Equal("SHOP", Application.loadedLevelName);
-        Application.LoadLevel(level); // the level selector's btnStart, until the hangar lands
-        Play.Do("wait 0.1");
+        Play.Do("tap BACK", "wait 1", "tap Start", "tap Profile1", "wait 1", "tap btnLevel", "wait 1", "tap " + button, "wait 1");
         Assert.Equal(level, Application.loadedLevelName);
     }
 
@@ -158,7 +155,7 @@ public class LevelTests
     [Fact]
     public void Escape_and_the_pause_menu_pause_and_resume_btnMenu_goes_to_SHOP_and_the_tutorial_freezes_until_a_key()
     {
-        ToLevel("LEVEL0", 2);
+        ToLevel("LEVEL0", 2, 0, "btnTutorial");
         Play.Do("wait 3");
         Assert.Equal(0, Time.timeScale);
         Play.Do("key Space");
