@@ -170,6 +170,176 @@ public class LevelTests
         Play.Do("key Escape", "tap btnMenu", "wait 1");
         Assert.Equal("SHOP", Application.loadedLevelName);
     }
+    // ---- rules the jobs rest on ----
+
+    [Fact]
+    public void An_enemy_loses_the_damage_its_hit_names_flashes_red_then_dies_once_for_points_and_bonus_and_a_free_mover_leaving_the_screen_scores_nothing()
+    {
+        ToLevel("LEVEL1", 2);
+        var drone = Play.One<MasterLevel>().level.waves[1].squads[0].enemyPrefab.transform;
+        var e = MasterGame.enemyPoolManager.Spawn(drone, new Vector3(5, 5, 0), Quaternion.identity).GetComponent<Enemy>();
+        e.bonus = SPAWN_MODE.MONEY;
+        Play.Do("wait 0.04");
+        Assert.True(e.collider.enabled);
+        e.RecieveDamage("1-5-bullet");
+        Play.Do("wait 0.02");
+        Assert.True(e.hitpoints == 1 && e.cacheRenderer.material.color == Color.red);
+        Play.Do("wait 0.1");
+        Assert.Equal(Color.white, e.cacheRenderer.material.color);
+        e.RecieveDamage("1-5-bullet");
+        e.KillThisShip(true);
+        Assert.True(MasterGame.score == 150 && MasterGame.enemiesDestroyed == 1 && !e.gameObject.activeSelf);
+        Assert.Equal("BonusMoney(Clone)", Engine.Active<bonusItem>().Single().name);
+        var free = MasterGame.enemyPoolManager.Spawn(drone, new Vector3(18, 5, 0), Quaternion.identity).GetComponent<Enemy>();
+        free.hasFreeMove = true;
+        free.LaunchInitialDirection(new Vector3(50, 0, 0));
+        Play.Do("wait 0.5");
+        Assert.True(MasterGame.score == 150 && !free.gameObject.activeSelf);
+    }
+
+    [Fact]
+    public void The_ship_survives_a_shield_of_exactly_zero_regenerates_dies_below_it_and_ammo_refills_by_thirty_percent_up_to_the_maximum()
+    {
+        ToLevel("LEVEL1", 2);
+        var ship = MasterGame.player;
+        ship.weaponRack[0].ammo = 190; ship.weaponRack[1].ammo = 10; MasterGame.sidekick.weapon.ammo = 0;
+        ship.AmmoRefill();
+        Assert.Equal(new[] { 200, 100, 60 }, new[] { ship.weaponRack[0].ammo, ship.weaponRack[1].ammo, MasterGame.sidekick.weapon.ammo });
+        ship.Hit(3);
+        Assert.True(ship.stats.shieldPoints == 0 && ship.shieldAnim.isPlaying);
+        Play.Do("wait 1");
+        Assert.Equal(0.05f, ship.stats.shieldPoints, 3);
+        ship.Hit(1);
+        Play.Do("wait 0.02");
+        Assert.True(ship == null && MasterGame.sidekick == null && MasterGame.isGameOver);
+        Assert.Equal(0, Catalogs.Player.playerShips[0].stats.shieldPoints - 3);
+    }
+
+    [Fact]
+    public void A_player_weapon_fires_a_burst_per_emitter_when_ready_reloads_and_stops_for_good_without_ammo()
+    {
+        ToLevel("LEVEL1", 2);
+        var w = MasterGame.player.weaponRack[0];
+        Assert.Equal("1-5-bullet", w.particleArray[0].name);
+        w.Fire(); w.Fire();
+        Assert.True(w.ammo == 199 && w.particleArray[0].particleCount == 1 && w.weaponStatus == WEAPON_STATUS.RELOADING);
+        Play.Do("wait 0.26");
+        Assert.Equal(WEAPON_STATUS.READY, w.weaponStatus);
+        w.ammo = 1;
+        w.Fire();
+        Play.Do("wait 1");
+        Assert.True(w.ammo == 0 && w.weaponStatus == WEAPON_STATUS.INACTIVE);
+    }
+
+    [Fact]
+    public void An_enemy_weapon_waits_its_delay_fires_when_ready_reloads_and_a_laser_fires_until_its_clip_event()
+    {
+        ToLevel("LEVEL1", 2);
+        var gun = new GameObject("gun").AddComponent<EnemyWeapon>();
+        gun.transform.position = new Vector3(0, 50, 0);
+        gun.weaponName = "PLASMA"; gun.delay = 0.5f; gun.reloadTime = 1;
+        var emitter = MasterGame.weaponMaster.weapons[0].emitter;
+        Play.Do("wait 0.1");
+        Assert.Equal(WEAPON_STATUS.INACTIVE, gun.weaponStatus);
+        Play.Do("wait 0.5");
+        Assert.True(gun.weaponStatus == WEAPON_STATUS.RELOADING && emitter.particleCount == 1);
+        Play.Do("wait 1.1");
+        Assert.True(gun.weaponStatus == WEAPON_STATUS.RELOADING && emitter.particleCount == 2);
+        var boss = Object.Instantiate(Play.One<MasterLevel>().level.boss) as GameObject;
+        var laser = boss.GetComponent<Boss>().phases[1].weapons[0];
+        laser.gameObject.SetActive(true);
+        Play.Do("wait 1.6");
+        Assert.True(laser.laser.activeSelf && laser.weaponStatus == WEAPON_STATUS.FIRING);
+        Play.Do("wait 1.5");
+        Assert.True(!laser.laser.activeSelf && laser.weaponStatus == WEAPON_STATUS.RELOADING);
+    }
+
+    [Fact]
+    public void Weapon_templates_fire_one_burst_per_direction_and_a_reused_or_unknown_name_throws()
+    {
+        ToLevel("LEVEL1", 2);
+        var wm = MasterGame.weaponMaster;
+        var ring = wm.weapons[3].emitter;
+        wm.StartCoroutine(wm.FireTemplateWeapon("RING", new GameObject("far").transform, "MEGACIRCLE", 0));
+        Play.Do("wait 0.6");
+        Assert.Equal(24, ring.particleCount);
+        Assert.Throws<System.ArgumentException>(() => wm.LoadCircleTemplate("STAR-5", 3, true));
+        Assert.Throws<System.Collections.Generic.KeyNotFoundException>(() => wm.FireTemplateWeapon("RING", wm.transform, "SQUARE", 0).MoveNext());
+    }
+
+    [Fact]
+    public void The_boss_enters_then_each_phase_holds_until_all_its_hit_areas_fall_and_the_last_kills_the_boss()
+    {
+        ToLevel("LEVEL1", 2);
+        Play.One<MasterLevel>().SummonBoss();
+        var boss = Play.One<Boss>();
+        Play.Do("wait 5.1");
+        Assert.Equal(0, boss.bossPhase);
+        var areas = boss.phases[0].hitAreas;
+        areas[0].KillThisShip(true);
+        Play.Do("wait 0.04");
+        Assert.True(boss.bossPhase == 0 && !boss.phases[0].weapons[0].gameObject.activeSelf && boss.phases[0].weapons[1].gameObject.activeSelf);
+        areas[1].KillThisShip(true);
+        Play.Do("wait 0.04");
+        Assert.True(boss.bossPhase == 1 && boss.phases[1].hitAreas[0].gameObject.activeSelf);
+        var shot = new GameObject("10-5-shot") { tag = "playergun" };
+        boss.phases[1].hitAreas[0].OnParticleCollision(shot);
+        Play.Do("wait 0.04");
+        Assert.True(boss == null && MasterGame.isGameOver && Play.One<MasterGame>().missionComplete.enabled);
+    }
+
+    [Fact]
+    public void SetRank_picks_the_rank_texture_by_destruction_rate()
+    {
+        ToLevel("LEVEL1", 2);
+        var mg = Play.One<MasterGame>();
+        foreach (var (rate, rank) in new[] { (100f, 0), (90f, 1), (70f, 2), (30f, 3), (0f, 5) })
+        {
+            mg.SetRank(rate);
+            Assert.Same(mg.ranks[rank], mg.guiRank.material.mainTexture);
+        }
+    }
+
+    [Fact]
+    public void ProgressBar3D_scales_width_and_texture_from_its_first_width_and_reads_NaN_as_empty()
+    {
+        Engine.Reset();
+        ProgressBar3D bar = null;
+        Engine.Build(() => { var go = new GameObject("bar"); go.AddComponent<MeshRenderer>(); go.transform.localScale = new Vector3(2, 1, 1); bar = go.AddComponent<ProgressBar3D>(); });
+        bar.SetValue(0.25f);
+        Assert.True(bar.transform.localScale.x == 0.5f && bar.renderer.material.GetTextureScale("_MainTex").x == 0.25f);
+        bar.SetValue(1);
+        Assert.Equal(2, bar.transform.localScale.x);
+        bar.SetValue(float.NaN);
+        Assert.Equal(0, bar.transform.localScale.x);
+    }
+
+    [Fact]
+    public void MusicManager_crossfades_to_the_idle_player_at_volumeInterval_and_stops_the_old_one()
+    {
+        Engine.Reset();
+        MusicManager mm = null;
+        Engine.Build(() =>
+        {
+            var go = new GameObject("music");
+            mm = go.AddComponent<MusicManager>();
+            mm.player = go.AddComponent<AudioSource>(); mm.playerAlt = go.AddComponent<AudioSource>();
+            mm.mainPlayList = new[] { new AudioClip { name = "a" }, new AudioClip { name = "b" }, new AudioClip { name = "c" } };
+            mm.volumeInterval = 0.5f;
+        });
+        Engine.Frame();
+        mm.UnMute();
+        mm.CrossFadeSong(1);
+        Engine.Run(1);
+        Assert.True(mm.player.isPlaying && mm.playerAlt.clip.name == "b");
+        Assert.Equal(0.5f, mm.playerAlt.volume, 1);
+        Assert.Equal(0.5f, mm.player.volume, 1);
+        Engine.Run(1.1f);
+        Assert.True(!mm.player.isPlaying && mm.playerAlt.volume == 1 && mm.IsPlayingSong(SONGS.MISSION_COMPLETE));
+        mm.CrossFadeSong(2);
+        Engine.Run(2.1f);
+        Assert.True(mm.player.isPlaying && !mm.playerAlt.isPlaying && mm.player.clip.name == "c");
+    }
 }
 
 struct V2 : System.Collections.Generic.IEqualityComparer<Vector2>
