@@ -9,7 +9,8 @@ public class LevelTests
     /// SHOP, btnLevel opens the selector and button starts the level.</summary>
     static void ToLevel(string level, int taps, int stage = 0, string button = "btnStart")
     {
-        Play.Start("s\tNAME-PR0\tACE", "s\tNAME-PR1\tB", "s\tNAME-PR2\tC", "i\tCC-PR0\t0", "i\tCS-PR0\t" + stage, "i\tCONTROL_MODE-PR0\t1",
+        Play.Start("s\tNAME-PR0\tACE", "s\tNAME-PR1\tB", "s\tNAME-PR2\tC", "i\tCC-PR0\t0", "i\tCS-PR0\t" + stage,
+            "i\tCONTROL_MODE-PR0\t1", "i\tCONTROL_MODE-PR1\t1", "i\tCONTROL_MODE-PR2\t1",
             "s\tSEED-PR0\t100", "s\tWR-PR0\t0-0,0-1", "s\tUS-PR0\t0", "s\tUW-PR0\t0-0");
         Play.Do("wait 3", "tap Options", "wait 1");
         for (int i = 0; i < taps; i++) Play.Do("tap CONTROL", "wait 0.1");
@@ -37,6 +38,8 @@ public class LevelTests
         Assert.False(GameObject.Find("GUIFireWeapon").GetComponent<Renderer>().enabled);
         Play.Do("axis Vertical 1", "wait 5", "axis Vertical 0", "axis Horizontal -1", "wait 3", "axis Horizontal 0");
         Assert.Equal(new Vector2(-20.55f + 1, 11.55f - 1), (Vector2)ship.transform.position, new V2(0.05f));
+        Assert.Equal(-12.34f, GameObject.Find("FALCONShadow(Clone)").transform.position.y, 3);
+        Assert.True(GameObject.Find("Backdrop").renderer.material.GetTextureOffset("_MainTex").x > 0);
         Play.Do("button Fire1");
         Assert.Same(ship.weaponRack[1], ship.currentWeapon);
         Play.Do("hold Fire2", "wait 1");
