@@ -97,6 +97,28 @@ public class LevelTests
     }
 
     [Fact]
+    public void A_squad_travels_its_pooled_path_gets_WaitforShoot_on_start_is_cleaned_at_the_end_and_the_path_returns_to_its_pool()
+    {
+        ToLevel("LEVEL1", 2);
+        Play.Do("wait 1.8");
+        var first = Engine.Active<Enemy>().First();
+        var path = Engine.Active<PathManager>().Single();
+        Assert.Equal(WEAPON_STATUS.INACTIVE, first.weapon.weaponStatus);
+        Assert.Equal(new Vector3(23, 0, 0), path.path[0].position);
+        float x = first.transform.position.x;
+        Play.Do("wait 1");
+        Assert.True(first.transform.position.x < x);
+        Assert.Equal(4, path.followers.Count(f => f != null));
+        Play.Do("wait 7.2");
+        Assert.False(first.gameObject.activeSelf);
+        Assert.Equal(3, path.followers.Count(f => f != null));
+        Assert.True(path.gameObject.activeSelf);
+        Play.Do("wait 2");
+        Assert.All(path.followers, f => Assert.Null(f));
+        Assert.False(path.gameObject.activeSelf);
+    }
+
+    [Fact]
     public void Enemy_fire_and_rams_lower_the_shield_which_regenerates_until_the_ship_explodes_and_the_mission_fails()
     {
         ToLevel("LEVEL1", 2);
