@@ -72,7 +72,6 @@ namespace UnityEngine
         Material mat;
         internal bool seen;
         public Material material { get => mat ??= new Material(); set => mat = value; }
-        public bool isVisible => seen;
         internal override void AfterCopy() { if (mat != null) mat = new Material(mat); seen = false; }
 
         /// <summary>A renderer entering or leaving Camera.main's view gets OnBecameVisible or OnBecameInvisible.</summary>
@@ -165,14 +164,12 @@ namespace UnityEngine
         readonly HashSet<string> triggers = new HashSet<string>();
         public void SetTrigger(string name) => triggers.Add(name);
         public void SetInteger(string name, int value) => ints[name] = value;
-        public int GetInteger(string name) => ints.TryGetValue(name, out var v) ? v : 0;
     }
 
-    /// <summary>Effect particles: counted, nothing is drawn.</summary>
+    /// <summary>Effect particles: nothing is drawn.</summary>
     public class ParticleSystem : Component
     {
-        public int emitted;
-        public void Emit(int count) => emitted += count;
+        public void Emit(int count) { }
     }
 
     /// <summary>Legacy particles that fly with their velocity for their energy; one that enters a

@@ -182,8 +182,6 @@ namespace UnityEngine
         public Vector3 lossyScale => par == null ? ls : Vector3.Scale(par.lossyScale, ls);
         public Vector3 forward => rotation * Vector3.forward;
         public Transform root => par == null ? this : par.root;
-        public int childCount => children.Count;
-        public Transform GetChild(int i) => children[i];
         public IEnumerator GetEnumerator() => children.ToList().GetEnumerator();
 
         /// <summary>Setting the parent keeps the world position and rotation.</summary>

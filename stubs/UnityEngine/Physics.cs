@@ -45,7 +45,6 @@ namespace UnityEngine
     public class Rigidbody : Component
     {
         public Vector3 velocity;
-        public float mass = 1;
         public bool isKinematic;
         public Vector3 position { get => transform.position; set => transform.position = value; }
         public Quaternion rotation { get => transform.rotation; set => transform.rotation = value; }
@@ -56,7 +55,7 @@ namespace UnityEngine
             Vector3 d = position - at;
             float k = radius > 0 ? 1 - d.magnitude / radius : 1;
             if (k <= 0 || isKinematic) return;
-            velocity += d.normalized * (force * k / mass * (mode == ForceMode.Force ? Time.deltaTime : 1));
+            velocity += d.normalized * (force * k * (mode == ForceMode.Force ? Time.deltaTime : 1));
         }
     }
 
