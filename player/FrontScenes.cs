@@ -99,24 +99,24 @@ static partial class Scenes
     static void EpisodeBegin()
     {
         var loader = Make.Obj("EpisodeBeginLoader").AddComponent<EpisodeBeginLoader>();
-        loader.episodeTitle = Make.Typer("episodeTitle", 0, 2);
-        loader.episodeSubtitle = Make.Typer("episodeSubtitle", 0, 1);
-        loader.episodeDescription = Make.Typer("episodeDescription", 0, -1);
+        (loader.episodeTitle, loader.episodeSubtitle, loader.episodeDescription) = EpisodeScreen();
         loader.catChapters = Catalogs.Chapters;
         loader.waitTime = 12;
-        Make.MainCamera(null);
-        Make.Fader();
     }
 
     static void EpisodeEnd()
     {
         var loader = Make.Obj("GameOverLoader").AddComponent<GameOverLoader>();
-        loader.episodeTitle = Make.Typer("episodeTitle", 0, 2);
-        loader.episodeSubtitle = Make.Typer("episodeSubtitle", 0, 1);
-        loader.episodeDescription = Make.Typer("episodeDescription", 0, -1);
+        (loader.episodeTitle, loader.episodeSubtitle, loader.episodeDescription) = EpisodeScreen();
         loader.catChapters = Catalogs.Chapters;
         loader.waitTime = 12;
+    }
+
+    /// <summary>An episode screen's title, subtitle and description, its camera and fader.</summary>
+    static (Typewriter, Typewriter, Typewriter) EpisodeScreen()
+    {
         Make.MainCamera(null);
         Make.Fader();
+        return (Make.Typer("episodeTitle", 0, 2), Make.Typer("episodeSubtitle", 0, 1), Make.Typer("episodeDescription", 0, -1));
     }
 }
