@@ -108,8 +108,8 @@ static partial class Scenes
         var ml = Make.Obj("MasterLevel").AddComponent<MasterLevel>();
         ml.masterGame = mg;
         ml.warningSign = Warning(c);
-        var fighter = Enemy("Fighter", d.pathGun, d.oriented, true, 3, 100);
-        var drone = Enemy("Drone", d.freeGun, d.oriented, false, 2, 150);
+        var fighter = Enemy("Fighter", d.pathGun, d.oriented, false, 3, 100);
+        var drone = Enemy("Drone", d.freeGun, d.oriented, true, 2, 150);
         ml.level = new Scene
         {
             waves = new[]
@@ -278,17 +278,18 @@ static partial class Scenes
         return Engine.Prefab(go);
     }
 
-    /// <summary>An enemy prefab: Enemy, its weapon, a renderer, a collider enabled once seen; the path
-    /// squad's also has a Rigidbody (free squad members start on top of each other).</summary>
-    static GameObject Enemy(string name, WEAPON_TYPE gun, bool oriented, bool body, float hitpoints, int points)
+    /// <summary>An enemy prefab on layer 8: Enemy, its weapon, a renderer, a collider enabled once seen
+    /// and a kinematic Rigidbody; a shockwave one pushes the bodies around it when it dies.</summary>
+    static GameObject Enemy(string name, WEAPON_TYPE gun, bool oriented, bool shockwave, float hitpoints, int points)
     {
         var go = new GameObject(name);
         go.layer = 8;
         go.AddComponent<MeshRenderer>().material.mainTexture = Make.Art(name);
         go.AddComponent<BoxCollider>().enabled = false;
-        if (body) go.AddComponent<Rigidbody>().isKinematic = true;
+        go.AddComponent<Rigidbody>().isKinematic = true;
         var e = go.AddComponent<Enemy>();
         e.hitpoints = hitpoints; e.points = points;
+        e.shockwave = shockwave; e.explosionRadius = 3; e.explosionForce = 50;
         e.weapon = EnemyGun(go, gun, oriented, 3);
         return Engine.Prefab(go);
     }

@@ -20,7 +20,7 @@ static class Ships
         var joy = go.AddComponent<ControlJoystickTouch>(); joy.player = nave; joy.offsetBounds = new Vector2(1, 1); joy.enabled = false;
         var drag = go.AddComponent<ControlDrag>(); drag.player = nave; drag.offsetBounds = new Vector2(1, 1); drag.enabled = false;
         var touch = go.AddComponent<ControlTouch>(); touch.factorVelocidad = 0.1f; touch.enabled = false;
-        go.AddComponent<Rigidbody>().isKinematic = true;
+        go.AddComponent<Rigidbody>();
         go.AddComponent<BoxCollider>().size = new Vector3(1.2f, 0.6f, 1);
         go.AddComponent<AudioSource>();
         Shadow(go);

@@ -1,6 +1,7 @@
 // Stand-in for the Unity engine (UnityEngine): plain physics. A collider is an axis-aligned box
 // around its transform (size times scale); rays and sphere casts test enabled colliders by layer
-// mask; each fixed step reports touching pairs (one with a Rigidbody) and moves legacy particles.
+// mask; each fixed step reports touching pairs (one with a body that is not kinematic) and moves
+// legacy particles.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -102,11 +103,13 @@ namespace UnityEngine
                 .Select(h => new RaycastHit { collider = h.c, distance = h.t.Value, point = h.c.transform.position }).ToArray();
 
         static bool Related(Transform a, Transform b) => a.root == b.root;
+        static bool Dynamic(Collider c) { var rb = c.attachedRigidbody; return rb != null && !rb.isKinematic; }
         static bool Overlap(Collider a, Collider b) =>
             a.Min.x <= b.Max.x && a.Max.x >= b.Min.x && a.Min.y <= b.Max.y && a.Max.y >= b.Min.y && a.Min.z <= b.Max.z && a.Max.z >= b.Min.z;
 
-        /// <summary>One fixed step: bodies move with their velocity, touching pairs get OnCollisionEnter
-        /// (first step) or OnCollisionStay (later steps), particles fly and hit.</summary>
+        /// <summary>One fixed step: bodies move with their velocity; touching pairs, one of them a body that
+        /// is not kinematic, get OnCollisionEnter (first step) or OnCollisionStay (later steps); particles
+        /// fly and hit.</summary>
         internal static void Step()
         {
             foreach (var rb in Engine.objects.Where(g => g.running).SelectMany(g => g.components).OfType<Rigidbody>().ToList())
@@ -118,7 +121,7 @@ namespace UnityEngine
                 for (int j = i + 1; j < cols.Count; j++)
                 {
                     Collider a = cols[i], b = cols[j];
-                    if ((a.attachedRigidbody == null && b.attachedRigidbody == null) || Related(a.transform, b.transform) || !Overlap(a, b)) continue;
+                    if (!(Dynamic(a) || Dynamic(b)) || Related(a.transform, b.transform) || !Overlap(a, b)) continue;
                     now.Add((a, b));
                     string msg = touching.Contains((a, b)) ? "OnCollisionStay" : "OnCollisionEnter";
                     if (a.gameObject.running) a.gameObject.SendMessage(msg, new Collision { collider = b });
