@@ -79,7 +79,8 @@ static partial class Scenes
         opt.controllerWindow = Make.Obj("controllerWindow", 4, -1.5f);
         opt.controllerString = Make.Text("controllerString", 4, -1.5f, "", opt.controllerWindow.transform);
         opt.controllerName = Make.Text("controllerName", 4, -2, "", opt.controllerWindow.transform);
-        Make.MainCamera(gui).gameObject.AddComponent<FastBloom>();
+        var cam = Make.MainCamera(gui).gameObject;
+        cam.AddComponent<FastBloom>(); cam.AddComponent<PrefsSetupFX>();
         Make.Fader();
     }
 

@@ -32,6 +32,7 @@ static partial class Scenes
         var game = Make.Obj("MasterGame");
         var mg = game.AddComponent<MasterGame>();
         var cam = Make.MainCamera(null, 0, 0, -20);
+        cam.gameObject.AddComponent<FastBloom>(); cam.gameObject.AddComponent<PrefsSetupFX>();
         Transform c = cam.transform;
         var pointer = cam.gameObject.AddComponent<TouchPointer>();
         pointer.layerMask = -1;

@@ -43,6 +43,7 @@ public class FrontTests
         Play.Start();
         Play.Do("wait 3", "tap Options", "wait 1");
         var music = GameObject.FindWithTag("music").GetComponent<MusicManager>();
+        Assert.True(Camera.main.GetComponent<FastBloom>().enabled);
         Play.Do("tap MUSIC");
         Assert.Equal("MUSIC OFF", Play.Text("lblMusic"));
         Assert.False(music.player.isPlaying);
@@ -71,6 +72,8 @@ public class FrontTests
         Assert.All(CatProfiles.profiles, p => Assert.Equal(CONTROL_MODE.CONTROLLER, p.controlMode));
         Play.Do("tap BACK", "wait 1");
         Assert.Equal("MENU", Application.loadedLevelName);
+        Play.Do("tap Options", "wait 1");
+        Assert.False(Camera.main.GetComponent<FastBloom>().enabled);
         Play.Do("quit");
         Play.Restart();
         Assert.Equal("FALSE", PlayerPrefs.GetString("FX"));
