@@ -78,7 +78,7 @@ namespace UnityEngine
         internal static void CheckVisibility()
         {
             Camera cam = Camera.main;
-            foreach (var r in Engine.objects.Where(g => g.running).SelectMany(g => g.components).OfType<Renderer>().ToList())
+            foreach (var r in Engine.Active<Renderer>())
             {
                 bool now = false;
                 if (cam != null && r.enabled)
@@ -144,14 +144,14 @@ namespace UnityEngine
 
         internal static void StepAll()
         {
-            foreach (var a in Engine.objects.Where(g => g.running).SelectMany(g => g.components).OfType<Animation>().ToList())
+            foreach (var a in Engine.Active<Animation>())
             {
                 if (!a.enabled) continue;
                 if (a.playAutomatically && !a.autoDone) { a.autoDone = true; a.Play(); }
                 if (!a.playing) continue;
                 float from = a.t;
                 a.t += Time.deltaTime;
-                foreach (var e in a.clip.events.Where(e => e.time > from - 1e-6f && e.time <= a.t && !(from > 0 && e.time == from)).ToList())
+                foreach (var e in a.clip.events.Where(e => (e.time > from || from == 0) && e.time <= a.t).ToList())
                     a.gameObject.SendMessage(e.functionName);
                 if (a.t >= a.clip.length) a.playing = false;
             }

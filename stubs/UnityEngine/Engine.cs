@@ -106,12 +106,9 @@ namespace UnityEngine
             if (!building && c is MonoBehaviour mb && c.gameObject.running) WakeOne(mb);
         }
 
-        static IEnumerable<MonoBehaviour> Behaviours() =>
-            objects.Where(g => g.running).SelectMany(g => g.components).OfType<MonoBehaviour>().OrderBy(m => m.order).ToList();
-
         static void Each(string method, bool all = false)
         {
-            foreach (var mb in Behaviours())
+            foreach (var mb in Active<MonoBehaviour>())
                 if (!mb.destroyed && mb.gameObject.running && (all || mb.enabled) && (all || mb.started)) Call(mb, method, null, false);
         }
 
@@ -119,7 +116,7 @@ namespace UnityEngine
         {
             for (int pass = 0; pass < 10; pass++)
             {
-                var todo = Behaviours().Where(m => !m.started && m.enabled).ToList();
+                var todo = Active<MonoBehaviour>().Where(m => !m.started && m.enabled).ToList();
                 if (todo.Count == 0) return;
                 foreach (var mb in todo)
                     if (!mb.started && !mb.destroyed && mb.enabled && mb.gameObject.running) { mb.started = true; Call(mb, "Start", null, true); }

@@ -81,7 +81,7 @@ namespace UnityEngine
         static HashSet<(Collider, Collider)> touching = new HashSet<(Collider, Collider)>();
 
         static List<Collider> Colliders(int mask) =>
-            Engine.objects.Where(g => g.running && (mask & (1 << g.layer)) != 0).SelectMany(g => g.components).OfType<Collider>().Where(c => c.enabled).ToList();
+            Engine.Active<Collider>().Where(c => c.enabled && (mask & (1 << c.gameObject.layer)) != 0).ToList();
 
         public static bool Raycast(Ray ray, out RaycastHit hit, float distance) => Raycast(ray, out hit, distance, ~(1 << 2));
         public static bool Raycast(Ray ray, out RaycastHit hit, float distance, int mask) => Raycast(ray.origin, ray.direction, out hit, distance, mask);
@@ -112,16 +112,17 @@ namespace UnityEngine
         /// fly and hit.</summary>
         internal static void Step()
         {
-            foreach (var rb in Engine.objects.Where(g => g.running).SelectMany(g => g.components).OfType<Rigidbody>().ToList())
+            foreach (var rb in Engine.Active<Rigidbody>())
                 if (!rb.isKinematic && rb.velocity.sqrMagnitude > 0) rb.position += rb.velocity * Time.deltaTime;
 
             var cols = Colliders(-1);
+            var dynamic = cols.Select(Dynamic).ToList();
             var now = new HashSet<(Collider, Collider)>();
             for (int i = 0; i < cols.Count; i++)
                 for (int j = i + 1; j < cols.Count; j++)
                 {
                     Collider a = cols[i], b = cols[j];
-                    if (!(Dynamic(a) || Dynamic(b)) || Related(a.transform, b.transform) || !Overlap(a, b)) continue;
+                    if (!(dynamic[i] || dynamic[j]) || Related(a.transform, b.transform) || !Overlap(a, b)) continue;
                     now.Add((a, b));
                     string msg = touching.Contains((a, b)) ? "OnCollisionStay" : "OnCollisionEnter";
                     if (a.gameObject.running) a.gameObject.SendMessage(msg, new Collision { collider = b });
@@ -129,7 +130,7 @@ namespace UnityEngine
                 }
             touching = now;
 
-            foreach (var e in Engine.objects.Where(g => g.running).SelectMany(g => g.components).OfType<ParticleEmitter>().ToList())
+            foreach (var e in Engine.Active<ParticleEmitter>())
                 foreach (var p in e.particles.ToList())
                 {
                     Vector3 from = p.position, step = p.velocity * Time.deltaTime;
