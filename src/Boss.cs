@@ -93,7 +93,7 @@ using System.Collections;
 			//movemos el objeto final de la fase a su puesto de esa fase - si es que tiene algun objeto (like islas)
 			if(phases[bossPhase].phaseObjects != null) {
 				phases[bossPhase].phaseObjects.SetActive(true);
-				if(bossPhase > 0)
+				if(bossPhase > 0 && phases[bossPhase - 1].phaseObjects != null)
 					phases[bossPhase - 1].phaseObjects.SetActive(false);
 			}
 			

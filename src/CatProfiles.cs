@@ -207,10 +207,11 @@ public class CatProfiles : MonoBehaviour {
 			}
 			int v;
 			for (int w=0;w< profiles[index].unlockedShips.length;w++) {
-				// The parse runs before the empty check, so an empty entry fails here before the
-				// check is reached.
-				v = int.Parse(profiles[index].unlockedShips[w]+"");
-				if(!object.Equals(profiles[index].unlockedShips[w], string.Empty)) catPlayer.playerShips[v].isUnlocked = true;
+				// An empty entry (an empty stored string) is skipped before the parse.
+				if(!object.Equals(profiles[index].unlockedShips[w], string.Empty)) {
+					v = int.Parse(profiles[index].unlockedShips[w]+"");
+					catPlayer.playerShips[v].isUnlocked = true;
+				}
 			}
 		}
 

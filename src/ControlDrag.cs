@@ -37,7 +37,7 @@ using UnityEngine;
 		
 		velocity = player.stats.thrusterPower;
 
-		screenRatio = Screen.width/Screen.height;
+		screenRatio = (float)Screen.width/Screen.height;
 		
 		Debug.Log("RATIO: " + screenRatio);
 		
@@ -92,8 +92,8 @@ using UnityEngine;
 				pos.y = Mathf.Clamp(cacheRigidbody.position.y - vectorDestino.y, bounds.y, bounds.yMax);
 				cacheRigidbody.position = pos;
 		
-				// InverseLerp maps y from -velocity..velocity to 0..1; subtracting 0.5 and scaling
-				// by 30 gives -15..15 degrees. With velocity 10, y = 0 gives 0 degrees.
-				cacheRigidbody.rotation = Quaternion.Euler((Mathf.InverseLerp(-velocity, velocity, vectorDestino.y) - 0.5f) * maxTilt, 0, 0);
+				// InverseLerp maps the clamped step y from -velocity*deltaTime..velocity*deltaTime to 0..1;
+				// subtracting 0.5 and scaling by 30 gives -15..15 degrees. y = 0 gives 0 degrees.
+				cacheRigidbody.rotation = Quaternion.Euler((Mathf.InverseLerp(-velocity * Time.deltaTime, velocity * Time.deltaTime, vectorDestino.y) - 0.5f) * maxTilt, 0, 0);
     }
 }

@@ -66,9 +66,9 @@ using UnityEngine;
 	public void OnDrawGizmos ( )
 	{
 		Gizmos.DrawSphere(new Vector3(bounds.x, bounds.y, 0), 1);
-		Gizmos.DrawSphere(new Vector3(bounds.width, bounds.height, 0), 1);
+		Gizmos.DrawSphere(new Vector3(bounds.xMax, bounds.yMax, 0), 1);
 		Gizmos.color = Color.red;
-		Gizmos.DrawSphere(new Vector3(bounds.x, bounds.height, 0), 1);
-		Gizmos.DrawSphere(new Vector3(bounds.width, bounds.y, 0), 1);
+		Gizmos.DrawSphere(new Vector3(bounds.x, bounds.yMax, 0), 1);
+		Gizmos.DrawSphere(new Vector3(bounds.xMax, bounds.y, 0), 1);
 	}
 }

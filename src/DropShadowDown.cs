@@ -52,11 +52,11 @@ public class DropShadowDown : MonoBehaviour
 			sombra.position = new Vector3(hit.point.x, hit.point.y + 0.16f, hit.point.z);
 			if (!rotateParent)
 			{
-				sombra.rotation = Quaternion.Euler(hit.normal) * rotOffset;
+				sombra.rotation = Quaternion.FromToRotation(Vector3.up, hit.normal) * rotOffset;
 			}
 			else
 			{
-				sombra.rotation = Quaternion.Euler(hit.normal.x, hit.normal.y + cacheTransform.rotation.eulerAngles.y, hit.normal.z);
+				sombra.rotation = Quaternion.FromToRotation(Vector3.up, hit.normal) * Quaternion.Euler(0, cacheTransform.rotation.eulerAngles.y, 0);
 			}
 		}
 	}

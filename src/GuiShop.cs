@@ -249,7 +249,7 @@ public class guiShop: MonoBehaviour
                 break;
             case MODE_SHOP.WEAPONS:
                 PrevWeapon();
-                LoadWeapon(weaponLevel);
+                LoadWeapon((int)catWeapons.GetWeaponMaxAvailableLevel(weaponIndex));
                 break;
             case MODE_SHOP.SIDEKICKS:
                 LoadSidekick();
@@ -511,6 +511,7 @@ public class guiShop: MonoBehaviour
     public virtual void SelectShip()
     {
         CatPlayer.currPlayerShip = selectedShip;
+        catWeapons.RefitWeaponRack();
     }
 
     public virtual void NextShip()
@@ -584,7 +585,7 @@ public class guiShop: MonoBehaviour
         }
         UnityEngine.Debug.Log("Remounting upgrade... Level:"+tmpLvl);
         catWeapons.UpgradeWeapon(weaponIndex,tmpLvl);
-        weaponLevel = (int)tmpLvl;
+        this.weaponLevel = (int)tmpLvl;
         StartCoroutine_Auto(FitWeapon(tmpLvl));
     }
 
@@ -611,7 +612,7 @@ public class guiShop: MonoBehaviour
         foreach(KeyValuePair<string,WeaponStats> pair in CatWeapons.weaponsRack)
         {
             UnityEngine.Debug.Log("LOADING IN RACK: "+pair.Value.id);
-            if(i>CatProfiles.catPlayer.playerShips[CatPlayer.currPlayerShip].stats.maxWeaponSlots)
+            if(i>=CatProfiles.catPlayer.playerShips[CatPlayer.currPlayerShip].stats.maxWeaponSlots)
             {
                 break;
             }

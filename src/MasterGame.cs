@@ -199,6 +199,7 @@ public class MasterGame : MonoBehaviour
             // Ammo fraction for the bar: 15 ammo out of a max of 60 gives 0.25.
             tmpAmmo = player.currentWeapon.ammo / player.currentWeapon.weaponStats.maxAmmo;
             GUIWeapon.material.mainTexture = player.currentWeapon.weaponStats.icon;
+            GUIWeapon.enabled = true;
         }
         else
         {

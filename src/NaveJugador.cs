@@ -89,6 +89,7 @@ using UnityEngine;
 	}
 	
 	public void OnParticleCollision() {
+		if(isControllable == false) return;
 		Debug.Log("YOU GOT HIT");		
 		Hit(1);
 		
@@ -165,7 +166,7 @@ using UnityEngine;
 				GA.API.Design.NewEvent("Player_Get_Bonus_ammo", cacheTransform.position.x, cacheTransform.position.y, cacheTransform.position.z);
 				break;
 			case "money": 
-				GA.API.Design.NewEvent("Player_Get_Bonus_ammo", cacheTransform.position.x, cacheTransform.position.y, cacheTransform.position.z);
+				GA.API.Design.NewEvent("Player_Get_Bonus_money", cacheTransform.position.x, cacheTransform.position.y, cacheTransform.position.z);
 				BonusMoney();
 				break;
 		}
@@ -177,6 +178,8 @@ using UnityEngine;
 			// ammo 40, the sum is 55, which is capped to 50.
 			weaponRack[i].ammo = (int)(weaponRack[i].ammo + weaponRack[i].weaponStats.maxAmmo * 0.3f);
 			weaponRack[i].ammo = (int)Mathf.Clamp(weaponRack[i].ammo, 0, weaponRack[i].weaponStats.maxAmmo);
+			// A weapon that CheckAmmo disabled fires again once it has ammo.
+			if(weaponRack[i].weaponStatus == WEAPON_STATUS.INACTIVE && weaponRack[i].ammo > 0) weaponRack[i].weaponStatus = WEAPON_STATUS.READY;
 		}
 		
 		satellite.AmmoRefill();

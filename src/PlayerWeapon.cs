@@ -43,7 +43,7 @@ public class PlayerWeapon : MonoBehaviour
 		WEAPON_TYPE type = this.weaponStats.weaponType;
 		if (type == WEAPON_TYPE.GUN) {
 			this.FireGun();
-		} else if (type == WEAPON_TYPE.LASER_CANNON) {
+		} else if (type == WEAPON_TYPE.LASER_CANNON && this.weaponStatus == WEAPON_STATUS.READY && this.ammo > 0) {
 			this.FireLaser();
 		}
 	}
@@ -92,7 +92,7 @@ public class PlayerWeapon : MonoBehaviour
 	
 	/// <summary>
 	/// Clamps negative ammo to 0 and disables the weapon; it never becomes READY again through
-	/// Update.
+	/// Update, only through an ammo refill.
 	/// </summary>
 	public virtual void CheckAmmo ()
 	{

@@ -37,7 +37,7 @@ using UnityEngine;
 		weapon.weaponStats = CatWeapons.sidekickWeapon;
 
 		this.weapon = weapon;
-		this.weapon.SetWeapons();
+		this.weapon.InitWeapon();
 	}
 	
 	public void FixedUpdate () {
@@ -64,5 +64,6 @@ using UnityEngine;
 	public void AmmoRefill() {
 		weapon.ammo = (int)(weapon.ammo + weapon.weaponStats.maxAmmo * 0.3f);
 		weapon.ammo = (int)Mathf.Clamp(weapon.ammo, 0, weapon.weaponStats.maxAmmo);
+		if(weapon.weaponStatus == WEAPON_STATUS.INACTIVE && weapon.ammo > 0) weapon.weaponStatus = WEAPON_STATUS.READY;
 	}
 }

@@ -45,8 +45,8 @@ public partial class Typewriter : MonoBehaviour{
         if (!(timeElapsed < 1 / charsPerSecond)) {
             timeElapsed = timeElapsed - 1 / charsPerSecond;
             typewriter.AddChar();
-            // Stops after index totalChars minus 1, the last character, is added.
-            if (currChar == totalChars - 1) EndAnimation(); else currChar = currChar + 1;
+            // Stops after index totalChars minus 1, the last character, is added, or at once on an empty text.
+            if (currChar >= totalChars - 1) EndAnimation(); else currChar = currChar + 1;
         }
     }
     public void EndAnimation() => isAnimating = false;

@@ -149,12 +149,12 @@ public class guiOptions : MonoBehaviour
 				if(CatProfiles.musicStatus==true)
 				{
 					lblMusic.text="MUSIC ON";
-					musicManager.UnMute();
+					if(musicManager!=null) musicManager.UnMute();
 				}
 				else
 				{
 					lblMusic.text="MUSIC OFF";
-					musicManager.Mute();
+					if(musicManager!=null) musicManager.Mute();
 				}
 				break;
 			}

@@ -35,6 +35,10 @@ public class FrontTests
         Assert.Equal("SHOP", Application.loadedLevelName);
         Assert.Equal(1, CatLevels.currStage);
         Assert.Same(Catalogs.Chapters.chapters[0].levelTree, CatLevels.levelTree);
+        // A saved slot with no unlocked ships stored loads too.
+        Play.Start("s\tNAME-PR0\tACE", "s\tNAME-PR1\tB", "s\tNAME-PR2\tC", "i\tCC-PR0\t0");
+        Play.Do("wait 3", "tap Start", "tap Profile1", "wait 1");
+        Assert.Equal("SHOP", Application.loadedLevelName);
     }
 
     [Fact]

@@ -32,7 +32,7 @@ public class LevelTests
         var ship = MasterGame.player;
         Assert.Equal("FALCON(Clone)", ship.name);
         Assert.Equal(2, ship.weaponRack.Length);
-        Assert.NotNull(MasterGame.sidekick.weapon);
+        Assert.Equal(200, MasterGame.sidekick.weapon.ammo);
         Assert.True(ship.GetComponent<ControlKeyb>().enabled);
         Assert.False(ship.GetComponent<ControlDrag>().enabled || ship.GetComponent<ControlJoystickTouch>().enabled);
         Assert.False(GameObject.Find("GUIFireWeapon").GetComponent<Renderer>().enabled);
@@ -73,6 +73,10 @@ public class LevelTests
         Vector3 at = ship.position;
         for (int i = 0; i < 10; i++) Play.Do("touch 600 300 Moved 40 30");
         Assert.True(ship.position.x > at.x + 1 && ship.position.y > at.y + 1);
+        Assert.Equal(345, ship.rotation.eulerAngles.x, 0);
+        at = ship.position;
+        for (int i = 0; i < 10; i++) Play.Do("touch 600 300 Moved 0.25 0");
+        Assert.Equal(-2.5f / ship.GetComponent<ControlDrag>().bounds.x * CatProfiles.sensitivity * 1280 / 720 * 2.5f, ship.position.x - at.x, 3);
         Play.Do(Touch("GUIPause"));
         Assert.True(MasterGame.isPaused);
     }
@@ -241,7 +245,7 @@ public class LevelTests
     }
 
     [Fact]
-    public void A_player_weapon_fires_a_burst_per_emitter_when_ready_reloads_and_stops_for_good_without_ammo()
+    public void A_player_weapon_fires_a_burst_per_emitter_when_ready_reloads_and_stops_without_ammo_until_a_refill()
     {
         ToLevel("LEVEL1", 2);
         var w = MasterGame.player.weaponRack[0];
@@ -254,6 +258,28 @@ public class LevelTests
         w.Fire();
         Play.Do("wait 1");
         Assert.True(w.ammo == 0 && w.weaponStatus == WEAPON_STATUS.INACTIVE);
+        MasterGame.player.AmmoRefill();
+        w.Fire();
+        Assert.Equal(59, w.ammo);
+
+        // A laser cannon on autofire fires once per clip, then reloads, and stops without ammo.
+        var go = new GameObject("LASER");
+        var laser = go.AddComponent<PlayerWeapon>();
+        laser.laser = new GameObject("beam");
+        laser.laser.transform.parent = go.transform;
+        laser.particleArray = new ParticleEmitter[0];
+        laser.audioFX = go.AddComponent<AudioSource>();
+        var anim = go.AddComponent<Animation>();
+        anim.playAutomatically = false;
+        anim.clip = new AnimationClip { length = 1 };
+        anim.clip.AddEvent(new AnimationEvent { functionName = "StopLaser", time = 1 });
+        laser.weaponStats = new WeaponStats { weaponType = WEAPON_TYPE.LASER_CANNON, burst = 10, maxAmmo = 20, reloadTime = 0.5f };
+        laser.InitWeapon();
+        MasterGame.player.currentWeapon = laser;
+        Play.Do("hold Fire2", "wait 0.5");
+        Assert.True(laser.ammo == 10 && laser.laser.activeSelf);
+        Play.Do("wait 3.5");
+        Assert.True(laser.ammo == 0 && !laser.laser.activeSelf);
     }
 
     [Fact]
@@ -298,6 +324,9 @@ public class LevelTests
         ToLevel("LEVEL1", 2);
         Play.One<MasterLevel>().SummonBoss();
         var boss = Play.One<Boss>();
+        var island = new GameObject("island");
+        island.SetActive(false);
+        boss.phases[1].phaseObjects = island;
         Play.Do("wait 5.1");
         Assert.Equal(0, boss.bossPhase);
         var areas = boss.phases[0].hitAreas;
@@ -306,7 +335,7 @@ public class LevelTests
         Assert.True(boss.bossPhase == 0 && !boss.phases[0].weapons[0].gameObject.activeSelf && boss.phases[0].weapons[1].gameObject.activeSelf);
         areas[1].KillThisShip(true);
         Play.Do("wait 0.04");
-        Assert.True(boss.bossPhase == 1 && boss.phases[1].hitAreas[0].gameObject.activeSelf);
+        Assert.True(boss.bossPhase == 1 && boss.phases[1].hitAreas[0].gameObject.activeSelf && island.activeSelf);
         var shot = new GameObject("10-5-shot") { tag = "playergun" };
         boss.phases[1].hitAreas[0].OnParticleCollision(shot);
         Play.Do("wait 0.04");

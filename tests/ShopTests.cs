@@ -86,6 +86,8 @@ public class ShopTests
         Play.Do("tap GUIWeaponRack0");
         Assert.Single(CatWeapons.weaponsRack);
         Assert.DoesNotContain(first, Rack());
+        Play.Do("tap btnPrev", "wait 1");
+        Assert.Equal("SPREAD MK1", Play.Text("txtName"));
         Assert.Equal(0, Engine.Exceptions);
     }
 

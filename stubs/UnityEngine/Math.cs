@@ -78,6 +78,8 @@ namespace UnityEngine
         /// <summary>Unity's order: z first, then x, then y.</summary>
         public static Quaternion Euler(float x, float y, float z) => AngleAxis(y, Vector3.up) * AngleAxis(x, Vector3.right) * AngleAxis(z, Vector3.forward);
         public static Quaternion Euler(Vector3 e) => Euler(e.x, e.y, e.z);
+        public static Quaternion FromToRotation(Vector3 from, Vector3 to) =>
+            AngleAxis((float)Math.Acos(Mathf.Clamp(Vector3.Dot(from.normalized, to.normalized), -1, 1)) * Mathf.Rad2Deg, Vector3.Cross(from, to));
 
         public Vector3 eulerAngles
         {
