@@ -194,8 +194,10 @@ public class CatProfiles : MonoBehaviour {
 				dirs = weapon.Split("-"[0]);
 				// Each entry "w-n" unlocks level n of weapon group w, and the group itself as BuyWeapon
 				// did; entries without a "-" fail at dirs[1].
-				if (dirs.Length>0 && dirs[0]!=string.Empty) CatWeapons.weapons[int.Parse(dirs[0])].level[int.Parse(dirs[1])].isUnlocked = true;
-				if (dirs.Length>0 && dirs[0]!=string.Empty) CatWeapons.weapons[int.Parse(dirs[0])].isUnlocked = true;
+				if (dirs.Length>0 && dirs[0]!=string.Empty) {
+					CatWeapons.weapons[int.Parse(dirs[0])].level[int.Parse(dirs[1])].isUnlocked = true;
+					CatWeapons.weapons[int.Parse(dirs[0])].isUnlocked = true;
+				}
 			}
 			// The rack is emptied before re-adding, because AddWeapon throws on a key that already
 			// exists.
