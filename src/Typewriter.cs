@@ -2,7 +2,7 @@ using UnityEngine;
 using System;
 
 [Serializable]
-public partial class Typewriter : MonoBehaviour{
+public class Typewriter : MonoBehaviour{
     public int textLength;
     public float charsPerSecond;
     string fullText;
