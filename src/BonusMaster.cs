@@ -1,5 +1,4 @@
 using System;
-using Boo.Lang.Runtime;
 using PathologicalGames;
 using UnityEngine;
 [Serializable]
@@ -28,7 +27,7 @@ public class BonusMaster : MonoBehaviour
 	/// </summary>
 	public virtual void SpawnBonus (SPAWN_MODE spawnMode, Vector3 position)
 	{
-		Debug.Log(RuntimeServices.op_Addition("BONUS SPAWN:", spawnMode));
+		Debug.Log("BONUS SPAWN:" + spawnMode);
 		SPAWN_MODE mode = spawnMode;
 		if (mode == SPAWN_MODE.AMMO) {
 			BonusMaster.pool.Spawn(this.ammoCrate.transform, position, Quaternion.identity);

@@ -1,5 +1,4 @@
 using System;
-using Boo.Lang.Runtime;
 using UnityEngine;
 
 [Serializable]
@@ -65,7 +64,7 @@ public class CamPivot : MonoBehaviour
 			position.y = (y = Mathf.Clamp(cam.position.y + vector.y * sensY, minY, maxY));
 			Vector3 position2;
 			cam.position = (position2 = position);
-			Debug.Log(RuntimeServices.op_Addition(RuntimeServices.op_Addition(vector.y, "cam altura:"), cam.position.y));
+			Debug.Log(vector.y + "cam altura:" + cam.position.y);
 			base.transform.Rotate(new Vector3(0f, vector.x * sensX, 0f));
 		}
 		else

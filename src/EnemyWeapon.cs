@@ -1,9 +1,7 @@
 using System;
 using System.Collections;
-using Boo.Lang.Runtime;
 using PathologicalGames;
 using UnityEngine;
-using UnityScript.Lang;
 [Serializable]
 public class EnemyWeapon : MonoBehaviour
 {

@@ -1,5 +1,4 @@
 using System;
-using Boo.Lang.Runtime;
 using UnityEngine;
 /// <summary>
 /// All fields are configuration only; Start and Update do nothing, so this component has no runtime

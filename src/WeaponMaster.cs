@@ -1,10 +1,8 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using Boo.Lang.Runtime;
 using PathologicalGames;
 using UnityEngine;
-using UnityScript.Lang;
 [Serializable]
 public class EnemyWeaponCatalog
 {
