@@ -26,9 +26,4 @@ public class AlignCameraViewport:MonoBehaviour
 		// refPointDest. The offsets shrink the rect inward.
 		camera.pixelRect=Rect.MinMaxRect(posA.x+rectCamOffset.x, posB.y+rectCamOffset.y, posB.x-rectCamOffset.width, posA.y-rectCamOffset.height);
 	}
-	
-	public void Main ()
-	{
-		
-	}
 }

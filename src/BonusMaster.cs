@@ -13,10 +13,6 @@ public class BonusMaster : MonoBehaviour
 	public float baseCreds;
 	public string bonusLevelName;
 	
-	public BonusMaster ()
-	{
-	}
-	
 	public virtual void Start ()
 	{
 		BonusMaster.pool = this.poolBonus;

@@ -66,8 +66,4 @@ public class ButtonTint : MonoBehaviour
 		hash.Add("includechildren", false);
 		iTween.ColorTo(target, (System.Collections.Hashtable)hash);
 	}
-
-	public virtual void Main()
-	{
-	}
 }

@@ -77,8 +77,4 @@ public class CamPivot : MonoBehaviour
 	{
 		camMode = CAMERA_MODES.ORBITING;
 	}
-
-	public virtual void Main()
-	{
-	}
 }

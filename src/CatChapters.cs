@@ -18,7 +18,4 @@ public class CatChapters : MonoBehaviour {
 		currChapter = CatProfiles.GetChapter();
 		CatLevels.levelTree = chapters[currChapter].levelTree;
 	}
-	
-	public void Main (){
-	}
 }

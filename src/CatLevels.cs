@@ -42,7 +42,4 @@ public class CatLevels : MonoBehaviour {
 		}
 		CatProfiles.SaveProfile();
 	}
-	
-	public void Main (){
-	}
 }

@@ -63,7 +63,4 @@ public class CatPlayer : MonoBehaviour {
 		// The ship unlocks right after Buy, whatever the outcome of Buy.
 		playerShips[index].isUnlocked = true;
 	}
-	
-	public void Main (){
-	}
 }

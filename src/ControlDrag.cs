@@ -5,7 +5,7 @@ using UnityEngine;
 	public Camera cam;
 	public NaveJugador player;
 	public Vector3 vectorDestino;
-	private float maxTilt;
+	private float maxTilt = 30;
 
 	public Rect bounds;
 	public Vector2 offsetBounds;
@@ -23,10 +23,6 @@ using UnityEngine;
 	
 	private float screenRatio;
 	
-	public ControlDrag() {
-		maxTilt = 30;
-	}
-
 	public void Awake () {
 	}
 	

@@ -18,16 +18,11 @@ public class DropShadowDown : MonoBehaviour
 
 	private Quaternion rotOffset;
 
-	public float maxDist;
+	public float maxDist = 20;
 
 	public LayerMask mask;
 
 	public bool rotateParent;
-
-	public DropShadowDown()
-	{
-		maxDist = 20;
-	}
 
 	public virtual void Start()
 	{
@@ -67,9 +62,5 @@ public class DropShadowDown : MonoBehaviour
 		{
 			UnityEngine.Object.Destroy(sombra.gameObject);
 		}
-	}
-
-	public virtual void Main()
-	{
 	}
 }

@@ -123,7 +123,4 @@ public class Enemy : MonoBehaviour {
     	finalVector = velocity * Time.deltaTime;
     	cacheTransform.Translate(new Vector3(finalVector.x, finalVector.y, 0), Space.World);
 	}
-	
-	public virtual void Main (){
-	}
 }

@@ -59,7 +59,4 @@ public class EnemyHitArea : MonoBehaviour {
 		if(destroyedPart != null) destroyedPart.SetActive(true);
 		gameObject.SetActive(false);
 	}
-	
-	public virtual void Main (){
-	}
 }

@@ -27,10 +27,6 @@ public class EnemyWeapon : MonoBehaviour
 	private WeaponMaster weaponMaster;
 	public AudioSource audioFX;
 	
-	public EnemyWeapon ()
-	{
-	}
-	
 	/// <summary>
 	/// Gun, laser, animation and missile weapons wait for the configured delay before their first
 	/// shot; other types start in whatever status the inspector set.

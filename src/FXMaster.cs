@@ -8,10 +8,6 @@ public class EffectFX
 	public ParticleSystem emitter;
 	public int number;
 	public AudioClip soundFX;
-	
-	public EffectFX ()
-	{
-	}
 }
 [Serializable]
 public class FXMaster : MonoBehaviour
@@ -19,10 +15,6 @@ public class FXMaster : MonoBehaviour
 	public EffectFX[] fx;
 	[NonSerialized]private static AudioSource audioFX;
 	[NonSerialized]private static Dictionary<string, EffectFX> fxCatalog = new Dictionary<string, EffectFX>();
-	
-	public FXMaster ()
-	{
-	}
 	
 	/// <summary>
 	/// Rebuilding the static catalog on Start clears entries left from a previous scene; duplicate

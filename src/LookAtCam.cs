@@ -18,8 +18,4 @@ public class LookAtCam : MonoBehaviour
 		// Each physics step points local +Z at cam, which must be assigned.
 		cacheTransform.LookAt(cam);
 	}
-
-	public virtual void Main()
-	{
-	}
 }

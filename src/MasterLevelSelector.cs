@@ -13,10 +13,6 @@ public class MasterLevelSelector : MonoBehaviour
 	private Level currLevel;
 	public CatLevels catLevels;
 	
-	public MasterLevelSelector ()
-	{
-	}
-	
 	public virtual void Start ()
 	{
 		this.LoadLevelGUI();

@@ -12,10 +12,6 @@ public class Missile : MonoBehaviour
 	private Transform playerPos;
 	private float energyLeft;
 	
-	public Missile ()
-	{
-	}
-	
 	public virtual void Start ()
 	{
 		this.energyLeft = this.energy;

@@ -145,9 +145,4 @@ public class PadPointer : MonoBehaviour
 		guiManager.SendMessage("ButtonPress",currButton.button.name);
 		Debug.Log("FIRE BUTTON");
 	}
-	
-	public void Main ()
-	{
-		
-	}
 }//class

@@ -80,7 +80,4 @@ public class PathManager : MonoBehaviour {
 		// Once every follower has been cleaned, the path object itself goes back to its pool.
 		if(pathCount == 0) MasterGame.pathPoolManager.Despawn(transform);
 	}
-	
-	public virtual void Main (){
-	}
 }

@@ -11,10 +11,6 @@ public class PlayerWeapon : MonoBehaviour
 	public float reloadingTime;
 	public AudioSource audioFX;
 	
-	public PlayerWeapon ()
-	{
-	}
-	
 	/// <summary>
 	/// Call once per weapon; SetWeapons prefixes the particle object names each time, so repeated
 	/// calls stack the prefix.

@@ -7,11 +7,6 @@ public class ProgressBar3D : MonoBehaviour
 	public Material cacheMaterial;
 	public Transform cacheTransform;
 	
-	public void Main ()
-	{
-		
-	}	
-	
 	public void StartBar()
 	{
 		cacheTransform=transform;

@@ -21,11 +21,6 @@ public class SceneManager : MonoBehaviour
 	static public Dictionary<string,Level>levelTree=new Dictionary<string,Level>();
 	
 	
-	public void Main ()
-	{
-		
-	}
-	
 	static public void GoBack()
 	{
 		ChangeScene((SCENES)lastScene);

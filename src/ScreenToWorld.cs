@@ -14,10 +14,6 @@ public class ScreenToWorld : MonoBehaviour
 	public int percentageH;
 	public int percentageW;
 	
-	public ScreenToWorld ()
-	{
-	}
-	
 	public virtual void Start ()
 	{
 	}

@@ -5,10 +5,6 @@ public class SetUVMaterial : MonoBehaviour
 {
 	public Rect UVPosition;
 	
-	public SetUVMaterial ()
-	{
-	}
-	
 	public virtual void Start ()
 	{
 		this.SetUV();

@@ -4,7 +4,7 @@ using UnityEngine;
 [Serializable]
 public class SpaceScroll : MonoBehaviour
 {
-	public Vector2 totalSize;
+	public Vector2 totalSize = new Vector2(1f, 1f);
 
 	public float velocidad;
 
@@ -18,19 +18,13 @@ public class SpaceScroll : MonoBehaviour
 
 	public Renderer road;
 
-	private Vector2 offset;
+	private Vector2 offset = new Vector2(0f, 0f);
 
 	private Material materialPlano1;
 
 	private Material materialFondo;
 
 	private Material materialRoad;
-
-	public SpaceScroll()
-	{
-		totalSize = new Vector2(1f, 1f);
-		offset = new Vector2(0f, 0f);
-	}
 
 	public virtual void Start()
 	{
@@ -49,9 +43,5 @@ public class SpaceScroll : MonoBehaviour
 		// parallax.
 		materialRoad.SetTextureOffset("_MainTex", offset * multiplierRoad);
 		materialFondo.SetTextureOffset("_MainTex", offset * multiplier);
-	}
-
-	public virtual void Main()
-	{
 	}
 }

@@ -3,12 +3,7 @@ using UnityEngine;
 [Serializable]
 public class TileToSize : MonoBehaviour
 {
-	public int repeats;
-	
-	public TileToSize ()
-	{
-		this.repeats = 20;
-	}
+	public int repeats = 20;
 	
 	public virtual void Start ()
 	{

@@ -7,7 +7,7 @@ public class TouchPointer : MonoBehaviour
 	public Ray ray;
 	public RaycastHit colliderData;
 	
-	public string btnPulsado;
+	public string btnPulsado = string.Empty;
 
 	public LayerMask layerMask;
 	
@@ -17,10 +17,6 @@ public class TouchPointer : MonoBehaviour
 	
 	bool busy=false;
 	Touch[] touch;
-	public TouchPointer()
-	{
-		btnPulsado=string.Empty;
-	}
 	
 	public void Update ( )
 	{
@@ -79,9 +75,4 @@ public class TouchPointer : MonoBehaviour
 			}
 		}
 	}//ProcessMouse
-	
-	public void Main ()
-	{
-		
-	}
 }

@@ -28,8 +28,4 @@ public class TrailManager : MonoBehaviour
 		yield return new WaitForSeconds(0.2f);
 		((Renderer)trail).enabled = true;
 	}
-
-	public virtual void Main()
-	{
-	}
 }

@@ -11,8 +11,4 @@ public class WarningSignBossAnimation : MonoBehaviour
 	{
 		UnityEngine.Object.Destroy(base.gameObject);
 	}
-
-	public virtual void Main()
-	{
-	}
 }

@@ -18,26 +18,16 @@ public class EnemyWeaponCatalog
 	public Color color;
 	public float scatterFactor;
 	public bool mustInstantiateInPlace;
-	
-	public EnemyWeaponCatalog ()
-	{
-	}
 }
 [Serializable]
 public class WeaponMaster : MonoBehaviour
 {
 	public EnemyWeaponCatalog[] weapons;
 	private Transform playerPos;
-	private Dictionary<string, EnemyWeaponCatalog> weaponCatalog;
-	private Dictionary<string, Vector3[]> weaponTemplates;
+	private Dictionary<string, EnemyWeaponCatalog> weaponCatalog = new Dictionary<string, EnemyWeaponCatalog>();
+	private Dictionary<string, Vector3[]> weaponTemplates = new Dictionary<string, Vector3[]>();
 	[NonSerialized]public static SpawnPool weaponPool;
 	public string weaponPoolName;
-	
-	public WeaponMaster ()
-	{
-		this.weaponCatalog = new Dictionary<string, EnemyWeaponCatalog>();
-		this.weaponTemplates = new Dictionary<string, Vector3[]>();
-	}
 	
 	public virtual void Start ()
 	{

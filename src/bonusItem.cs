@@ -4,14 +4,10 @@ using UnityEngine;
 	private Transform cacheTransform;
 	
 	public SPAWN_MODE bonusType;
-	private float velocity;
+	private float velocity = 2.7f;
 	
 	private bool isActive;
 	
-	public bonusItem() {
-		velocity = 2.7f;
-	}
-
 	public void Start () {
 		cacheTransform = transform;
 	

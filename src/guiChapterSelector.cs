@@ -28,9 +28,4 @@ public class guiChapterSelector : MonoBehaviour
 			}
 		}//switch nombre
 	}//ButtonPress
-	
-	public void Main ()
-	{
-		
-	}
 }

@@ -60,9 +60,4 @@ public class guiLevelSelector : MonoBehaviour
 			}
 		}//switch nombre
 	}//ButtonPress
-	
-	public void Main ()
-	{
-		
-	}
 }

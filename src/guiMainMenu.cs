@@ -93,9 +93,4 @@ public class guiMainMenu : MonoBehaviour
 		}
 	}
 	
-	
-	public void Main ()
-	{
-		
-	}
 }

@@ -6,9 +6,4 @@ using UnityEngine;
 /// </summary>
 public class guiManager : MonoBehaviour
 {
-
-	public void Main ()
-	{
-		
-	}
 }

@@ -202,9 +202,4 @@ public class guiOptions : MonoBehaviour
 		}
 			
 	}
-	
-	public void Main ()
-	{
-		
-	}
 }

@@ -29,9 +29,4 @@ public class guiPause : MonoBehaviour
 			}
 		}//switch nombre
 	}//ButtonPress
-	
-	public void Main ()
-	{
-		
-	}
 }

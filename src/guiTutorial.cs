@@ -34,9 +34,4 @@ public class guiTutorial : MonoBehaviour
 		Time.timeScale=1;
 		Destroy(gameObject);
 	}
-	
-	public void Main ()
-	{
-		
-	}
 }
