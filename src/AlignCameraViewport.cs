@@ -12,15 +12,12 @@ public class AlignCameraViewport:MonoBehaviour
 	// Use this for initialization
 	public void Start ()
 	{
-		Rect rectBackup=camera.pixelRect;
 	}
 	
 	public void FixedUpdate()
 	{
-		Vector3 posA=new Vector3();
-		Vector3 posB=new Vector3();
-		posA=refCamera.WorldToScreenPoint(refPointOrigin.position);
-		posB=refCamera.WorldToScreenPoint(refPointDest.position);
+		Vector3 posA=refCamera.WorldToScreenPoint(refPointOrigin.position);
+		Vector3 posB=refCamera.WorldToScreenPoint(refPointDest.position);
 		
 		// Screen Y grows upward, so the top comes from refPointOrigin and the bottom from
 		// refPointDest. The offsets shrink the rect inward.

@@ -24,12 +24,11 @@ public class BonusMaster : MonoBehaviour
 	public virtual void SpawnBonus (SPAWN_MODE spawnMode, Vector3 position)
 	{
 		Debug.Log("BONUS SPAWN:" + spawnMode);
-		SPAWN_MODE mode = spawnMode;
-		if (mode == SPAWN_MODE.AMMO) {
+		if (spawnMode == SPAWN_MODE.AMMO) {
 			BonusMaster.pool.Spawn(this.ammoCrate.transform, position, Quaternion.identity);
-		} else if (mode == SPAWN_MODE.MONEY) {
+		} else if (spawnMode == SPAWN_MODE.MONEY) {
 			BonusMaster.pool.Spawn(this.bonusMoney.transform, position, Quaternion.identity);
-		} else if (mode == SPAWN_MODE.BONUS_LEVEL) {
+		} else if (spawnMode == SPAWN_MODE.BONUS_LEVEL) {
 			BonusMaster.pool.Spawn(this.bonusLevel.transform, position, Quaternion.identity);
 		}
 	}

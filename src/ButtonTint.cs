@@ -25,7 +25,7 @@ public class ButtonTint : MonoBehaviour
 
 	public virtual void Start()
 	{
-		cacheGameObject = base.gameObject;
+		cacheGameObject = gameObject;
 		ChangeColor();
 	}
 
@@ -35,10 +35,9 @@ public class ButtonTint : MonoBehaviour
 	/// </summary>
 	public virtual void ChangeColor()
 	{
-		bool flag = true;
-		if (fading == flag)
+		if (fading)
 		{
-			if (isActive == flag)
+			if (isActive)
 			{
 				actualColor = fadedSelected;
 			}
@@ -47,7 +46,7 @@ public class ButtonTint : MonoBehaviour
 				actualColor = fadedInactive;
 			}
 		}
-		else if (isActive == flag)
+		else if (isActive)
 		{
 			actualColor = selected;
 		}
@@ -57,13 +56,12 @@ public class ButtonTint : MonoBehaviour
 		}
 		// Flipping after the pick makes the legs alternate, and isActive is reread on each leg.
 		fading = !fading;
-		GameObject target = cacheGameObject;
 		Hash hash = new Hash();
 		hash.Add("NamedColorValue", "_Color");
 		hash.Add("color", actualColor);
 		hash.Add("time", time);
 		hash.Add("oncomplete", "ChangeColor");
 		hash.Add("includechildren", false);
-		iTween.ColorTo(target, (System.Collections.Hashtable)hash);
+		iTween.ColorTo(cacheGameObject, hash);
 	}
 }

@@ -4,11 +4,11 @@ using UnityEngine;
 [Serializable]
 public class CamPivot : MonoBehaviour
 {
-	public UnityEngine.Transform cam;
+	public Transform cam;
 
-	public UnityEngine.Transform cacheTransform;
+	public Transform cacheTransform;
 
-	public UnityEngine.Touch[] touches;
+	public Touch[] touches;
 
 	[NonSerialized]
 	public static CAMERA_MODES camMode;
@@ -26,7 +26,7 @@ public class CamPivot : MonoBehaviour
 	public virtual void Start()
 	{
 		camMode = CAMERA_MODES.FREE;
-		cacheTransform = base.transform;
+		cacheTransform = transform;
 	}
 
 	public virtual void Update()
@@ -38,8 +38,7 @@ public class CamPivot : MonoBehaviour
 		{
 			camMode = CAMERA_MODES.FREE;
 		}
-		CAMERA_MODES mode = camMode;
-		if (mode == CAMERA_MODES.FREE)
+		if (camMode == CAMERA_MODES.FREE)
 		{
 			FreeOrbitCam();
 		}
@@ -51,21 +50,17 @@ public class CamPivot : MonoBehaviour
 
 	public virtual void FreeOrbitCam()
 	{
-		Touch touch = default(Touch);
-		Vector2 vector = default(Vector2);
 		if (Input.touchCount == 2)
 		{
-			touch = Input.touches[0];
-			vector = touch.deltaPosition;
-			float y;
+			Touch touch = Input.touches[0];
+			Vector2 vector = touch.deltaPosition;
 			Vector3 position = cam.position;
 			// Only the first touch steers. Height clamps to [minY, maxY], e.g. y 5 + delta 10 *
 			// sensY 0.1 = 6.
-			position.y = (y = Mathf.Clamp(cam.position.y + vector.y * sensY, minY, maxY));
-			Vector3 position2;
-			cam.position = (position2 = position);
+			position.y = Mathf.Clamp(cam.position.y + vector.y * sensY, minY, maxY);
+			cam.position = position;
 			Debug.Log(vector.y + "cam altura:" + cam.position.y);
-			base.transform.Rotate(new Vector3(0f, vector.x * sensX, 0f));
+			transform.Rotate(new Vector3(0f, vector.x * sensX, 0f));
 		}
 		else
 		{

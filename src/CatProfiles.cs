@@ -119,13 +119,13 @@ public class CatProfiles : MonoBehaviour {
 				} else {
 					profiles[p] = new Profile();
 					profiles[p].name = PlayerPrefs.GetString("NAME"+"-PR"+p,"NEW");
-					profiles[p].selectedShip = int.Parse(PlayerPrefs.GetInt("SS"+"-PR"+p,0).ToString());
-					profiles[p].controlMode = (CONTROL_MODE)int.Parse(PlayerPrefs.GetInt("CONTROL_MODE"+"-PR"+p,0).ToString());
+					profiles[p].selectedShip = PlayerPrefs.GetInt("SS"+"-PR"+p,0);
+					profiles[p].controlMode = (CONTROL_MODE)PlayerPrefs.GetInt("CONTROL_MODE"+"-PR"+p,0);
 					// -1 is the stored default chapter, the same value InitProfiles gives a fresh
 					// slot.
-					profiles[p].currentChapter = int.Parse(PlayerPrefs.GetInt("CC"+"-PR"+p,-1).ToString());
-					profiles[p].currentStage = int.Parse(PlayerPrefs.GetInt("CS"+"-PR"+p,0).ToString());
-					profiles[p].currentLevel = int.Parse(PlayerPrefs.GetInt("CL"+"-PR"+p,0).ToString());
+					profiles[p].currentChapter = PlayerPrefs.GetInt("CC"+"-PR"+p,-1);
+					profiles[p].currentStage = PlayerPrefs.GetInt("CS"+"-PR"+p,0);
+					profiles[p].currentLevel = PlayerPrefs.GetInt("CL"+"-PR"+p,0);
 					// Credits are stored as a string and read through float, so very large values
 					// can lose precision before the cast to long.
 					profiles[p].creds = (long)float.Parse(PlayerPrefs.GetString("SEED"+"-PR"+p,"0"));
@@ -267,22 +267,20 @@ public class CatProfiles : MonoBehaviour {
 			ConvertLevelCompleted(currProfile);
 		}
 		public static void ConvertLevelCompleted (int index) {
-			bool t = true;
 			// Rebuilt from scratch, so only levels unlocked right now are kept, as "tree-level"
 			// strings.
 			profiles[index].unlockedLevels = new UnityScript.Lang.Array();
 			for (int g = 0; g < CatLevels.levelTree.Length; g++) {
 				for (int l = 0; l < CatLevels.levelTree[g].levels.Length; l++) {
-					if (CatLevels.levelTree[g].levels[l].isUnlocked == t) profiles[index].unlockedLevels.Add(g+"-"+l);
+					if (CatLevels.levelTree[g].levels[l].isUnlocked) profiles[index].unlockedLevels.Add(g+"-"+l);
 				}
 			}
 		}
 		public static void ConvertWeaponsUnlocked (int index) {
-			bool t = true;
 			profiles[index].unlockedWeapons = new UnityScript.Lang.Array();
 			for (int w = 0; w < CatWeapons.weapons.Length; w++) {
 				for (int n = 0; n < CatWeapons.weapons[w].level.Length; n++) {
-					if (CatWeapons.weapons[w].level[n].isUnlocked == t) profiles[index].unlockedWeapons.Add(w+"-"+n);
+					if (CatWeapons.weapons[w].level[n].isUnlocked) profiles[index].unlockedWeapons.Add(w+"-"+n);
 				}
 			}
 		}
@@ -297,11 +295,10 @@ public class CatProfiles : MonoBehaviour {
 			}
 		}
 		public static void ConvertShipsUnlocked (int index) {
-			bool t = true;
 			profiles[index].unlockedShips = new UnityScript.Lang.Array();
 			for (int g = 0; g < catPlayer.playerShips.Length; g++) {
 				// Ship indices are stored as ints, and LoadProfile parses them back from text.
-				if (catPlayer.playerShips[g].isUnlocked == t) profiles[index].unlockedShips.Add(g);
+				if (catPlayer.playerShips[g].isUnlocked) profiles[index].unlockedShips.Add(g);
 			}
 		}
 		

@@ -100,11 +100,10 @@ public class CatWeapons : MonoBehaviour {
   /// is unlocked.
   /// </summary>
   public int GetWeaponMaxAvailableLevel (int index) {
-    bool t = true;
     int b = 0;
     int i = 0;
     for (; b < weapons[index].level.Length; b++) {
-      if (weapons[index].level[b].isUnlocked == t) {
+      if (weapons[index].level[b].isUnlocked) {
         i = b;
       } else {
         break;
@@ -116,10 +115,9 @@ public class CatWeapons : MonoBehaviour {
   /// Returns the first locked level, or level.Length when all of them are unlocked.
   /// </summary>
   public int GetWeaponMaxLockedLevel (int index) {
-    bool t = true;
     int i = 0;
     for (; i < weapons[index].level.Length; i++) {
-      if (weapons[index].level[i].isUnlocked != t) {
+      if (!weapons[index].level[i].isUnlocked) {
         break;
       }
     }

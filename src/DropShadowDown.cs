@@ -26,12 +26,11 @@ public class DropShadowDown : MonoBehaviour
 
 	public virtual void Start()
 	{
-		GameObject gameObject = null;
-		cacheTransform = base.transform;
+		cacheTransform = transform;
 		// The shadow is a separate, unparented object, so OnDestroy must remove it.
-		gameObject = ((GameObject)UnityEngine.Object.Instantiate(sombraBase, Vector3.zero, Quaternion.identity));
-		sombra = gameObject.transform;
-		cacheRender = gameObject.renderer;
+		GameObject shadow = (GameObject)Instantiate(sombraBase, Vector3.zero, Quaternion.identity);
+		sombra = shadow.transform;
+		cacheRender = shadow.renderer;
 		rotOffset = Quaternion.Euler(rotationOffset);
 	}
 
@@ -60,7 +59,7 @@ public class DropShadowDown : MonoBehaviour
 	{
 		if (sombra != null)
 		{
-			UnityEngine.Object.Destroy(sombra.gameObject);
+			Destroy(sombra.gameObject);
 		}
 	}
 }

@@ -49,10 +49,9 @@ public class Enemy : MonoBehaviour {
 	}
 	
 	public virtual void RecieveDamage ( string gun ){
-		string[] vars = null;
 		// The gun name is read as "damage-rest", so "5-laser" takes 5 hitpoints; a name whose
 		// first part is not an integer makes int.Parse throw.
-		vars = gun.Split("-"[0]);
+		string[] vars = gun.Split("-"[0]);
 		Debug.Log("HIT: " + gun + " damage.");
 		hitpoints -= int.Parse(vars[0]);
 		isHit = true;

@@ -124,9 +124,8 @@ public class EnemyWeapon : MonoBehaviour
 	/// </summary>
 	public virtual IEnumerator FireMissile ()
 	{
-		int i = new int();
+		int i = 0;
 		this.weaponStatus = WEAPON_STATUS.FIRING;
-		i = 0;
 		while (i < this.missileBurst)
 		{
 			WeaponMaster.weaponPool.Spawn(this.missilePrefab, this.cacheTransform.position, this.cacheTransform.rotation);

@@ -35,8 +35,7 @@ public class FXMaster : MonoBehaviour
 	/// </summary>
 	public static void ShowFX (string name, Vector3 position)
 	{
-		EffectFX currFX = null;
-		currFX = FXMaster.fxCatalog[name];
+		EffectFX currFX = FXMaster.fxCatalog[name];
 		currFX.emitter.transform.position = position;
 		currFX.emitter.Emit(currFX.number);
 		FXMaster.audioFX.PlayOneShot(currFX.soundFX);

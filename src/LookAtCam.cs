@@ -10,7 +10,7 @@ public class LookAtCam : MonoBehaviour
 
 	public virtual void Start()
 	{
-		cacheTransform = base.transform;
+		cacheTransform = transform;
 	}
 
 	public virtual void FixedUpdate()

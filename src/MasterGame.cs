@@ -272,10 +272,10 @@ public class MasterGame : MonoBehaviour
         guiMissionComplete.text = "MISSION COMPLETED";
         // Destruction rate in percent: 45 destroyed of 50 gives 90.0%. totalEnemies is never set
         // here, so it must be set elsewhere before this runs.
-        guiDestructionRate.text = (((enemiesDestroyed / (float)totalEnemies) * 100)).ToString("00.0") + "%";
+        guiDestructionRate.text = (enemiesDestroyed / totalEnemies * 100).ToString("00.0") + "%";
         guiFinalScore.text = "" + score;
 
-        SetRank((enemiesDestroyed / (float)totalEnemies) * 100);
+        SetRank(enemiesDestroyed / totalEnemies * 100);
 
         yield return new WaitForSeconds(5);
 
@@ -312,7 +312,7 @@ public class MasterGame : MonoBehaviour
 
         missionFail.enabled = false;
         guiMissionComplete.text = "MISSION FAILED";
-        guiDestructionRate.text = (((enemiesDestroyed / (float)totalEnemies) * 100)).ToString("00.0") + "%";
+        guiDestructionRate.text = (enemiesDestroyed / totalEnemies * 100).ToString("00.0") + "%";
         guiFinalScore.text = "" + score;
         // A failed mission always shows the texture at index 4, whatever the destruction rate.
         guiRank.material.mainTexture = ranks[4];

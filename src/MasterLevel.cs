@@ -16,10 +16,9 @@ public class MasterLevel : MonoBehaviour
 	
 	public virtual void Start ()
 	{
-		GameObject musicPlayer = null;
-		musicPlayer = GameObject.FindWithTag("music");
+		GameObject musicPlayer = GameObject.FindWithTag("music");
 		if (musicPlayer != null) {
-			this.musicManager = ((MusicManager)(musicPlayer.GetComponent(typeof(MusicManager))));
+			this.musicManager = (MusicManager)musicPlayer.GetComponent(typeof(MusicManager));
 			if (this.musicManager != null)
 				this.musicManager.PlaySong(this.level.levelSong);
 		}
@@ -89,7 +88,7 @@ public class MasterLevel : MonoBehaviour
 			// Park off-screen so squad members launched together don't collide at their start positions
 			followers[i].transform.position = new Vector3(500, 500, -2000);
 			followers[i].SetActive(true);
-			Enemy currEnemy = ((Enemy)(followers[i].GetComponent(typeof(Enemy))));
+			Enemy currEnemy = (Enemy)followers[i].GetComponent(typeof(Enemy));
 			// Bonus entries map to members by index; members past the end of the bonus array keep
 			// whatever bonus the pooled enemy already has.
 			if (currEnemy != null && i < currSquad.bonus.Length)
@@ -108,7 +107,7 @@ public class MasterLevel : MonoBehaviour
 		if (currSquad.attachToPath) {
 			GameObject obj = MasterGame.pathPoolManager.Spawn(currSquad.path.transform).gameObject;
 			obj.transform.position = currSquad.startPos + this.offsetScreen;
-			PathManager path = ((PathManager)(obj.GetComponent(typeof(PathManager))));
+			PathManager path = (PathManager)obj.GetComponent(typeof(PathManager));
 			path.rotateEnemyToPath = currSquad.rotateEnemyToPath;
 			path.followers = followers;
 			path.velocity = currSquad.speed;
@@ -119,13 +118,12 @@ public class MasterLevel : MonoBehaviour
 	
 	public virtual void SummonBoss ()
 	{
-		GameObject boss = null;
 		if (this.musicManager != null)
 			this.musicManager.CrossFadeSong(this.level.bossSong);
 		// The boss is instantiated rather than pooled, at a fixed x of 35 to the right of the play
 		// area.
-		boss = ((GameObject)(GameObject.Instantiate(this.level.boss, new Vector3(35, 0, 0), Quaternion.identity)));
-		this.masterGame.boss = ((Boss)(boss.GetComponent("Boss")));
+		GameObject boss = (GameObject)GameObject.Instantiate(this.level.boss, new Vector3(35, 0, 0), Quaternion.identity);
+		this.masterGame.boss = (Boss)boss.GetComponent("Boss");
 		this.masterGame.BossMode(this.level.bossTotalTime);
 	}
 	

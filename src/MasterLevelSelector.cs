@@ -36,6 +36,6 @@ public class MasterLevelSelector : MonoBehaviour
 		if (this.mapLevel != null)
 			GameObject.Destroy(this.mapLevel);
 		// Only one map preview exists at a time, because the previous one is destroyed just above.
-		this.mapLevel = ((GameObject)(GameObject.Instantiate(this.currLevel.mapPrefab, this.mapSpawn.position, this.mapSpawn.rotation)));
+		this.mapLevel = (GameObject)GameObject.Instantiate(this.currLevel.mapPrefab, this.mapSpawn.position, this.mapSpawn.rotation);
 	}
 }

@@ -47,9 +47,8 @@ public class PlayerWeapon : MonoBehaviour
 	/// </summary>
 	public virtual void FireGun ()
 	{
-		int i = new int();
 		if (this.weaponStatus == WEAPON_STATUS.READY) {
-			i = 0;
+			int i = 0;
 			while (i < this.particleArray.Length)
 			{
 				this.particleArray[i].Emit(this.weaponStats.burst);
@@ -98,8 +97,7 @@ public class PlayerWeapon : MonoBehaviour
 	
 	public virtual void SetWeapons ()
 	{
-		int i = new int();
-		i = 0;
+		int i = 0;
 		while (i < this.particleArray.Length)
 		{
 			Vector3 velocity = this.particleArray[i].localVelocity;

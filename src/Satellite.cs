@@ -16,7 +16,6 @@ using UnityEngine;
 	public void Start () {
 		GameObject go;
 		GameObject temp;
-		PlayerWeapon weapon;
 
 		cacheTransform = transform;
 				
@@ -36,8 +35,7 @@ using UnityEngine;
         weapon.audioFX = playerShip.audio;
 		weapon.weaponStats = CatWeapons.sidekickWeapon;
 
-		this.weapon = weapon;
-		this.weapon.InitWeapon();
+		weapon.InitWeapon();
 	}
 	
 	public void FixedUpdate () {

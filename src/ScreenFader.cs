@@ -14,9 +14,8 @@ public class ScreenFader : MonoBehaviour{
     float alpha = 1.0f;
     int fadeDir = -1;
     public void Start() {
-        bool fadeInExpected = true;
         SceneManager.fader = this;
-        if (FadeInAtStart == fadeInExpected) {
+        if (FadeInAtStart) {
             alpha = 1;
             FadeIn();
         } else {
@@ -27,9 +26,8 @@ public class ScreenFader : MonoBehaviour{
         // At fadeSpeed 0.3 a full fade takes about 3.3 seconds; Clamp01 holds alpha in 0..1.
         alpha = alpha + fadeDir * fadeSpeed * Time.deltaTime;
         alpha = Mathf.Clamp01(alpha);
-        float newAlpha = alpha;
         Color guiColor = GUI.color;
-        guiColor.a = newAlpha;
+        guiColor.a = alpha;
         GUI.color = guiColor;
         GUI.depth = drawDepth;
         GUI.DrawTexture(new Rect(0, 0, Screen.width, Screen.height), fadeOutTexture);

@@ -15,6 +15,6 @@ public class TileToSize : MonoBehaviour
 	/// </summary>
 	public virtual void Update ()
 	{
-		this.renderer.material.SetTextureScale("_MainTex", (Vector2)(this.transform.localScale * this.repeats));
+		this.renderer.material.SetTextureScale("_MainTex", this.transform.localScale * this.repeats);
 	}
 }

@@ -34,7 +34,6 @@ public class TouchPointer : MonoBehaviour
 	
 	public IEnumerator ProcessTouch()
 	{
-		bool blnReturn=true;
 		bool blnHit=false;
 		touch=Input.touches;
 		ray = camera.ScreenPointToRay(new Vector3(touch[0].position.x,touch[0].position.y,50));
@@ -43,7 +42,7 @@ public class TouchPointer : MonoBehaviour
 		blnHit=Physics.Raycast(ray,out colliderData,50,layerMask);
 		
 		// Only the first touch counts, and only when it is released over a collider in layerMask.
-		if(touch[0].phase==TouchPhase.Ended &&blnHit==blnReturn&&!busy)
+		if(touch[0].phase==TouchPhase.Ended &&blnHit&&!busy)
 		{
 			busy=true;
 			

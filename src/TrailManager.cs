@@ -20,12 +20,12 @@ public class TrailManager : MonoBehaviour
 
 	public virtual void OnDisable()
 	{
-		((Renderer)trail).enabled = false;
+		trail.enabled = false;
 	}
 
 	public virtual IEnumerator EnableTrail()
 	{
 		yield return new WaitForSeconds(0.2f);
-		((Renderer)trail).enabled = true;
+		trail.enabled = true;
 	}
 }

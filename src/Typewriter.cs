@@ -19,8 +19,7 @@ public class Typewriter : MonoBehaviour{
     string tmpText;
     public void Start() => textMesh = (TextMesh)gameObject.GetComponent(typeof (TextMesh));
     public void FixedUpdate() {
-        bool animatingExpected = true;
-        if (isAnimating == animatingExpected) {
+        if (isAnimating) {
             AnimateText();
             textMesh.text = currText;
         }
@@ -39,12 +38,11 @@ public class Typewriter : MonoBehaviour{
     /// gives one every 0.05 seconds.
     /// </summary>
     public void AnimateText() {
-        Typewriter typewriter = this;
         timeElapsed = timeElapsed + Time.deltaTime;
         // With charsPerSecond 0 the interval is infinite and no character is added.
         if (!(timeElapsed < 1 / charsPerSecond)) {
             timeElapsed = timeElapsed - 1 / charsPerSecond;
-            typewriter.AddChar();
+            AddChar();
             // Stops after index totalChars minus 1, the last character, is added, or at once on an empty text.
             if (currChar >= totalChars - 1) EndAnimation(); else currChar = currChar + 1;
         }

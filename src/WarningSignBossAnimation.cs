@@ -9,6 +9,6 @@ public class WarningSignBossAnimation : MonoBehaviour
 	/// </summary>
 	public virtual void DestroyMe()
 	{
-		UnityEngine.Object.Destroy(base.gameObject);
+		Destroy(gameObject);
 	}
 }

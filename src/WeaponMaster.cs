@@ -48,8 +48,7 @@ public class WeaponMaster : MonoBehaviour
 	public virtual void FireTurretWeapon (string weaponName, Transform pos)
 	{
 		if (this.playerPos != null) {
-			Vector3 direction = new Vector3();
-			direction = this.playerPos.position - pos.position;
+			Vector3 direction = this.playerPos.position - pos.position;
 			direction.Normalize();
 			this.StartCoroutine(this.FireFixedWeapon(weaponName, pos, direction));
 		}
@@ -61,10 +60,8 @@ public class WeaponMaster : MonoBehaviour
 	/// </summary>
 	public virtual IEnumerator FireFixedWeapon (string weaponName, Transform pos, Vector3 direction)
 	{
-		EnemyWeaponCatalog weaponUsed = null;
-		int i = new int();
-		weaponUsed = this.weaponCatalog[weaponName];
-		i = 0;
+		EnemyWeaponCatalog weaponUsed = this.weaponCatalog[weaponName];
+		int i = 0;
 		while (i < weaponUsed.burst)
 		{
 			weaponUsed.emitter.Emit(pos.position, direction * weaponUsed.speed, weaponUsed.size, weaponUsed.energy, weaponUsed.color);
@@ -75,8 +72,7 @@ public class WeaponMaster : MonoBehaviour
 	
 	public virtual void FireBurstWeapon (string weaponName, Transform pos, int scatterBurst)
 	{
-		EnemyWeaponCatalog weaponUsed = null;
-		weaponUsed = this.weaponCatalog[weaponName];
+		EnemyWeaponCatalog weaponUsed = this.weaponCatalog[weaponName];
 		weaponUsed.emitter.transform.position = pos.position;
 		weaponUsed.emitter.Emit(scatterBurst);
 	}
@@ -87,8 +83,7 @@ public class WeaponMaster : MonoBehaviour
 	/// </summary>
 	public virtual void FireBurstWeapon (string weaponName, Transform pos, int burst, Vector3 scatter, Vector3 velocity)
 	{
-		EnemyWeaponCatalog weaponUsed = null;
-		weaponUsed = this.weaponCatalog[weaponName];
+		EnemyWeaponCatalog weaponUsed = this.weaponCatalog[weaponName];
 		weaponUsed.emitter.transform.position = pos.position;
 		weaponUsed.emitter.worldVelocity = velocity;
 		weaponUsed.emitter.rndVelocity = scatter;
@@ -126,8 +121,7 @@ public class WeaponMaster : MonoBehaviour
 		Vector3[] circle = new Vector3[numberPositions];
 		float currRad = 0;
 		if (!reverse) {
-			int i = new int();
-			i = 0;
+			int i = 0;
 			while (i < numberPositions)
 			{
 				circle[i] = new Vector3(Mathf.Sin(currRad), Mathf.Cos(currRad), 0);
@@ -136,8 +130,7 @@ public class WeaponMaster : MonoBehaviour
 			}
 		}
 		else {
-			int j = new int();
-			j = numberPositions - 1;
+			int j = numberPositions - 1;
 			while (j >= 0)
 			{
 				circle[j] = new Vector3(Mathf.Sin(currRad), Mathf.Cos(currRad), 0);

@@ -79,8 +79,7 @@ public class guiShop: MonoBehaviour
 
     public virtual void Start ()
     {
-        GameObject tmpMusic = null;
-        tmpMusic = GameObject.FindWithTag("music");
+        GameObject tmpMusic = GameObject.FindWithTag("music");
         if(tmpMusic != null)
         {
             musicManager = tmpMusic.GetComponent(typeof(MusicManager)) as MusicManager;
@@ -155,7 +154,7 @@ public class guiShop: MonoBehaviour
                 guiIconWindow.enabled = true;
                 sidekickSelection.SetActive(false);
                 LoadBackgroundShip();
-                LoadWeapon((int)catWeapons.GetWeaponMaxAvailableLevel(weaponIndex));
+                LoadWeapon(catWeapons.GetWeaponMaxAvailableLevel(weaponIndex));
                 break;
             case "btnSidekick":
                 mode = MODE_SHOP.SIDEKICKS;
@@ -231,7 +230,7 @@ public class guiShop: MonoBehaviour
                 NextWeapon();
                 // Moving forward shows the highest level of the new weapon that is already
                 // available.
-                LoadWeapon((int)catWeapons.GetWeaponMaxAvailableLevel(weaponIndex));
+                LoadWeapon(catWeapons.GetWeaponMaxAvailableLevel(weaponIndex));
                 break;
             case MODE_SHOP.SIDEKICKS:
                 LoadSidekick();
@@ -249,7 +248,7 @@ public class guiShop: MonoBehaviour
                 break;
             case MODE_SHOP.WEAPONS:
                 PrevWeapon();
-                LoadWeapon((int)catWeapons.GetWeaponMaxAvailableLevel(weaponIndex));
+                LoadWeapon(catWeapons.GetWeaponMaxAvailableLevel(weaponIndex));
                 break;
             case MODE_SHOP.SIDEKICKS:
                 LoadSidekick();
@@ -284,7 +283,7 @@ public class guiShop: MonoBehaviour
                 int upgradableLevel;
                 // Index of the first level still to buy. When it is not below level.Length, the
                 // weapon is fully upgraded and the upgrade branch does nothing.
-                upgradableLevel = (int)catWeapons.GetWeaponMaxLockedLevel(weaponIndex);
+                upgradableLevel = catWeapons.GetWeaponMaxLockedLevel(weaponIndex);
                 if(!CatWeapons.weapons[weaponIndex].isUnlocked)
                 {
                     if(CatProfiles.CheckPrice((long)CatWeapons.weapons[weaponIndex].price))
@@ -327,7 +326,7 @@ public class guiShop: MonoBehaviour
         switch(mode)
         {
             case MODE_SHOP.SHIP:
-                UnityEngine.Debug.Log("REFITTING SHIP... from: "+CatPlayer.currPlayerShip+" to "+selectedShip);
+                Debug.Log("REFITTING SHIP... from: "+CatPlayer.currPlayerShip+" to "+selectedShip);
                 SelectShip();
                 LoadShip();
                 LoadWeaponRack();
@@ -337,18 +336,16 @@ public class guiShop: MonoBehaviour
                 // current level is removed and the highest available level is mounted.
                 if (CatWeapons.weaponsRack.ContainsKey(CatWeapons.weapons[weaponIndex].level[weaponLevel].id))
                 {
-                    UnityEngine.Debug.Log("UNMOUNT WEAPON: "+ weaponIndex + " <+>"+weaponLevel);
+                    Debug.Log("UNMOUNT WEAPON: "+ weaponIndex + " <+>"+weaponLevel);
                     RemoveWeapon();
-                    int tmpWeaponLevel = (int)catWeapons.GetWeaponMaxAvailableLevel(weaponIndex);
-                    LoadWeapon(tmpWeaponLevel);
+                    LoadWeapon(catWeapons.GetWeaponMaxAvailableLevel(weaponIndex));
                     break;
                 }
                 else
                 {
                     RemoveWeapon();
                     StartCoroutine_Auto(FitWeapon(catWeapons.GetWeaponMaxAvailableLevel(weaponIndex)));
-                    int tmpWeaponLevel = (int)catWeapons.GetWeaponMaxAvailableLevel(weaponIndex);
-                    LoadWeapon(tmpWeaponLevel);
+                    LoadWeapon(catWeapons.GetWeaponMaxAvailableLevel(weaponIndex));
                     break;
                 }
             case MODE_SHOP.SIDEKICKS:
@@ -406,9 +403,9 @@ public class guiShop: MonoBehaviour
         // Bars are scaled from raw stats. A thruster power of 3.0 gives (3.0-1.5)*3/4.5 = 1.0 and
         // 1.5 gives 0. For example, 3 shield points give 0.5, a shield rate of 0.05 gives 0.5, and
         // 4 slots give 0.8.
-        pbSpeed.SetValue(((((float)catPlayer.playerShips[selectedShip].stats.thrusterPower)-1.5f))*3/4.5f);
-        pbShieldStr.SetValue(((float)catPlayer.playerShips[selectedShip].stats.shieldPoints)/6);
-        pbShieldRegen.SetValue((float)(catPlayer.playerShips[selectedShip].stats.shieldRate)/0.1f);
+        pbSpeed.SetValue((catPlayer.playerShips[selectedShip].stats.thrusterPower-1.5f)*3/4.5f);
+        pbShieldStr.SetValue(catPlayer.playerShips[selectedShip].stats.shieldPoints/6);
+        pbShieldRegen.SetValue(catPlayer.playerShips[selectedShip].stats.shieldRate/0.1f);
         pbWeapons.SetValue((float)catPlayer.playerShips[selectedShip].stats.maxWeaponSlots/5);
         lblLevel.text = "LEVEL: "+(catPlayer.playerShips[selectedShip].stats.shipLevel);
     }
@@ -478,7 +475,7 @@ public class guiShop: MonoBehaviour
                 btnBuy.SetActive(true);
                 txtBuyUpgrade.text = "Upgrade";
 
-                int weaponUpgradeLevel = (int)catWeapons.GetWeaponMaxLockedLevel(weaponIndex);
+                int weaponUpgradeLevel = catWeapons.GetWeaponMaxLockedLevel(weaponIndex);
                 if(weaponUpgradeLevel < CatWeapons.weapons[weaponIndex].level.Length)
                 {
                     lblPrice.gameObject.SetActive(true);
@@ -573,19 +570,19 @@ public class guiShop: MonoBehaviour
     public virtual void UpgradeWeapon(int weaponLevel)
     {
         int tmpLvl;
-        UnityEngine.Debug.Log("WEAPONLEVEL:"+weaponLevel);
-        tmpLvl = (int)catWeapons.GetWeaponMaxLockedLevel(weaponIndex);
-        for(int i=0; i<(int)tmpLvl; i++)
+        Debug.Log("WEAPONLEVEL:"+weaponLevel);
+        tmpLvl = catWeapons.GetWeaponMaxLockedLevel(weaponIndex);
+        for(int i=0; i<tmpLvl; i++)
         {
             if(CatWeapons.weaponsRack.ContainsKey(CatWeapons.weapons[weaponIndex].level[i].id))
             {
-                UnityEngine.Debug.Log("Unmounting... Level:"+weaponLevel);
+                Debug.Log("Unmounting... Level:"+weaponLevel);
                 catWeapons.RemoveWeapon(weaponIndex,i);
             }
         }
-        UnityEngine.Debug.Log("Remounting upgrade... Level:"+tmpLvl);
+        Debug.Log("Remounting upgrade... Level:"+tmpLvl);
         catWeapons.UpgradeWeapon(weaponIndex,tmpLvl);
-        this.weaponLevel = (int)tmpLvl;
+        this.weaponLevel = tmpLvl;
         StartCoroutine_Auto(FitWeapon(tmpLvl));
     }
 
@@ -611,7 +608,7 @@ public class guiShop: MonoBehaviour
         weaponRackIconsID = new String[weaponRackIcons.Length];
         foreach(KeyValuePair<string,WeaponStats> pair in CatWeapons.weaponsRack)
         {
-            UnityEngine.Debug.Log("LOADING IN RACK: "+pair.Value.id);
+            Debug.Log("LOADING IN RACK: "+pair.Value.id);
             if(i>=CatProfiles.catPlayer.playerShips[CatPlayer.currPlayerShip].stats.maxWeaponSlots)
             {
                 break;
