@@ -80,8 +80,8 @@ using System.Collections;
 	}
 
 	public void NewPhase() {
-		GameObject[] p = new GameObject[1];
-		GameObject g;
+		GameObject[] followers = new GameObject[1];
+		GameObject pathObject;
 		
 		bossPhase ++;
 		
@@ -100,12 +100,12 @@ using System.Collections;
 			if(phases[bossPhase].path != null) {
 				// Each phase gets its own path instance, with the boss as its only follower,
 				// moving ping-pong at the phase speed.
-				g = Instantiate(phases[bossPhase].path, phases[bossPhase].path.transform.position, Quaternion.identity) as GameObject;
-				currPath = g.GetComponent(typeof(PathManager)) as PathManager;
+				pathObject = Instantiate(phases[bossPhase].path, phases[bossPhase].path.transform.position, Quaternion.identity) as GameObject;
+				currPath = pathObject.GetComponent(typeof(PathManager)) as PathManager;
 				
 				if(currPath != null) {
-					p[0] = gameObject;
-					currPath.followers = p;
+					followers[0] = gameObject;
+					currPath.followers = followers;
 					
 					currPath.velocity = phases[bossPhase].speed;
 					

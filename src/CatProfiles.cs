@@ -100,11 +100,11 @@ public class CatProfiles : MonoBehaviour {
 		}
 		public static void LoadProfiles () {
 			sensitivity = PlayerPrefs.GetFloat("SENS", 1.2f);
-			string q = PlayerPrefs.GetString("FX", "TRUE");
-			if (q == "TRUE") fxStatus = true;
+			string stored = PlayerPrefs.GetString("FX", "TRUE");
+			if (stored == "TRUE") fxStatus = true;
 			else fxStatus = false;
-			string h = PlayerPrefs.GetString("MUSIC", "TRUE");
-			if (h == "TRUE") musicStatus = true;
+			string storedMusic = PlayerPrefs.GetString("MUSIC", "TRUE");
+			if (storedMusic == "TRUE") musicStatus = true;
 			else musicStatus = false;
 			// The slot count is fixed at 3 here and in InitProfiles; the key scheme relies on
 			// indices 0..2.
@@ -129,17 +129,17 @@ public class CatProfiles : MonoBehaviour {
 					// Credits are stored as a string and read through float, so very large values
 					// can lose precision before the cast to long.
 					profiles[p].creds = (long)float.Parse(PlayerPrefs.GetString("SEED"+"-PR"+p,"0"));
-					q = PlayerPrefs.GetString("UL"+"-PR"+p, string.Empty);
+					stored = PlayerPrefs.GetString("UL"+"-PR"+p, string.Empty);
 					// An empty stored string splits into one empty element; LoadProfile skips
 					// entries whose first part is empty.
-					profiles[p].unlockedLevels = q.Split(","[0]);
-					q = PlayerPrefs.GetString("UW"+"-PR"+p, string.Empty);
-					profiles[p].unlockedWeapons = q.Split(","[0]);
-					q = PlayerPrefs.GetString("US"+"-PR"+p, string.Empty);
-					profiles[p].unlockedShips = q.Split(","[0]);
-					q = PlayerPrefs.GetString("WR"+"-PR"+p, string.Empty);
-					profiles[p].weaponRack = q.Split(","[0]);
-					print ("PROFILE "+p+"UWeaponrack:"+q);
+					profiles[p].unlockedLevels = stored.Split(","[0]);
+					stored = PlayerPrefs.GetString("UW"+"-PR"+p, string.Empty);
+					profiles[p].unlockedWeapons = stored.Split(","[0]);
+					stored = PlayerPrefs.GetString("US"+"-PR"+p, string.Empty);
+					profiles[p].unlockedShips = stored.Split(","[0]);
+					stored = PlayerPrefs.GetString("WR"+"-PR"+p, string.Empty);
+					profiles[p].weaponRack = stored.Split(","[0]);
+					print ("PROFILE "+p+"UWeaponrack:"+stored);
 					// Clears the shared rack dictionary; the slot's rack strings are applied only
 					// later in LoadProfile.
 					CatWeapons.InitWeaponRack();
@@ -147,7 +147,7 @@ public class CatProfiles : MonoBehaviour {
 			}
 		}
 		public static void SaveProfiles () {
-			string changeMe;
+			string joined;
 			PlayerPrefs.SetFloat("SENS", sensitivity);
 			for (int p=0;p<profiles.Length;p++) {
 				PlayerPrefs.SetString("NAME"+"-PR"+p, profiles[p].name);
@@ -159,19 +159,19 @@ public class CatProfiles : MonoBehaviour {
 				PlayerPrefs.SetString("SEED"+"-PR"+p, ""+profiles[p].creds);
 				// Lists are saved comma-joined, with each entry as "group-level" such as "2-1",
 				// matching the split in LoadProfiles and LoadProfile.
-				changeMe = profiles[p].unlockedLevels.Join(",")+"";
-				PlayerPrefs.SetString("UL"+"-PR"+p, changeMe);
+				joined = profiles[p].unlockedLevels.Join(",")+"";
+				PlayerPrefs.SetString("UL"+"-PR"+p, joined);
 
-				changeMe = profiles[p].unlockedWeapons.Join(",")+"";
-				PlayerPrefs.SetString("UW"+"-PR"+p, changeMe);
+				joined = profiles[p].unlockedWeapons.Join(",")+"";
+				PlayerPrefs.SetString("UW"+"-PR"+p, joined);
 
-				changeMe = profiles[p].unlockedShips.Join(",")+"";
-				PlayerPrefs.SetString("US"+"-PR"+p, changeMe);
+				joined = profiles[p].unlockedShips.Join(",")+"";
+				PlayerPrefs.SetString("US"+"-PR"+p, joined);
 
 				// Each slot's own rack is written; SaveProfile converts the live rack of the current one.
-				changeMe = new UnityScript.Lang.Array((IEnumerable)profiles[p].weaponRack).Join(",")+"";
-				print ("PROFILE "+p+" SAVING TO FILE:"+changeMe);
-				PlayerPrefs.SetString("WR"+"-PR"+p, changeMe);
+				joined = new UnityScript.Lang.Array((IEnumerable)profiles[p].weaponRack).Join(",")+"";
+				print ("PROFILE "+p+" SAVING TO FILE:"+joined);
+				PlayerPrefs.SetString("WR"+"-PR"+p, joined);
 			}
 		}
 
@@ -183,7 +183,7 @@ public class CatProfiles : MonoBehaviour {
 		/// then weapon unlocks, then the rack.
 		/// </summary>
 		public static void LoadProfile (int index) {
-			string[] dirs;
+			string[] parts;
 			currProfile = index;
 			CatPlayer.currPlayerShip = profiles[index].selectedShip;
 			CatChapters.currChapter = profiles[index].currentChapter;
@@ -191,12 +191,12 @@ public class CatProfiles : MonoBehaviour {
 			CatLevels.currLevel = profiles[index].currentLevel;
 			for (int w=0;w< profiles[index].unlockedWeapons.length;w++) {
 				string weapon = (string)profiles[index].unlockedWeapons[w];
-				dirs = weapon.Split("-"[0]);
+				parts = weapon.Split("-"[0]);
 				// Each entry "w-n" unlocks level n of weapon group w, and the group itself as BuyWeapon
-				// did; entries without a "-" fail at dirs[1].
-				if (dirs.Length>0 && dirs[0]!=string.Empty) {
-					CatWeapons.weapons[int.Parse(dirs[0])].level[int.Parse(dirs[1])].isUnlocked = true;
-					CatWeapons.weapons[int.Parse(dirs[0])].isUnlocked = true;
+				// did; entries without a "-" fail at parts[1].
+				if (parts.Length>0 && parts[0]!=string.Empty) {
+					CatWeapons.weapons[int.Parse(parts[0])].level[int.Parse(parts[1])].isUnlocked = true;
+					CatWeapons.weapons[int.Parse(parts[0])].isUnlocked = true;
 				}
 			}
 			// The rack is emptied before re-adding, because AddWeapon throws on a key that already
@@ -204,15 +204,15 @@ public class CatProfiles : MonoBehaviour {
 			CatWeapons.InitWeaponRack();
 			for (int w=0;w< profiles[index].weaponRack.Length;w++) {
 				string weapon = profiles[index].weaponRack[w];
-				dirs = weapon.Split("-"[0]);
-				if (dirs.Length>0 && dirs[0]!=string.Empty) catWeapons.AddWeapon(int.Parse(dirs[0]),int.Parse(dirs[1]));
+				parts = weapon.Split("-"[0]);
+				if (parts.Length>0 && parts[0]!=string.Empty) catWeapons.AddWeapon(int.Parse(parts[0]),int.Parse(parts[1]));
 			}
-			int v;
+			int ship;
 			for (int w=0;w< profiles[index].unlockedShips.length;w++) {
 				// An empty entry (an empty stored string) is skipped before the parse.
 				if(!object.Equals(profiles[index].unlockedShips[w], string.Empty)) {
-					v = int.Parse(profiles[index].unlockedShips[w]+"");
-					catPlayer.playerShips[v].isUnlocked = true;
+					ship = int.Parse(profiles[index].unlockedShips[w]+"");
+					catPlayer.playerShips[ship].isUnlocked = true;
 				}
 			}
 		}

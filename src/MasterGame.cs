@@ -353,15 +353,15 @@ public class MasterGame : MonoBehaviour
         {
             case CONTROL_MODE.CONTROLLER:
                 // The keyboard mode shows neither the change nor the fire buttons.
-                ControlKeyb control1 = player.GetComponent(typeof(ControlKeyb)) as ControlKeyb;
-                control1.enabled = true;
+                ControlKeyb controlKeyb = player.GetComponent(typeof(ControlKeyb)) as ControlKeyb;
+                controlKeyb.enabled = true;
 
                 break;
             //Joystick simulation with touch screen
             case CONTROL_MODE.JOYSTICK_TOUCH:
-                ControlJoystickTouch control2 = (ControlJoystickTouch)player.GetComponent(typeof(ControlJoystickTouch));
+                ControlJoystickTouch controlJoystick = (ControlJoystickTouch)player.GetComponent(typeof(ControlJoystickTouch));
 
-                control2.enabled = true;                               
+                controlJoystick.enabled = true;                               
 
                 GUIChangeWeapon.enabled = true;
                 GUIFireWeapon.enabled = true;
@@ -372,16 +372,16 @@ public class MasterGame : MonoBehaviour
                 Vector3 topRight = Camera.main.WorldToScreenPoint(GUIWeaponRectDest.position);
                 // Screen space has y growing upward, so the min and max y are swapped to build the
                 // rectangle from the two marker points.
-                control2.changeWeaponBounds = Rect.MinMaxRect(bottomLeft.x, topRight.y, topRight.x, bottomLeft.y);
+                controlJoystick.changeWeaponBounds = Rect.MinMaxRect(bottomLeft.x, topRight.y, topRight.x, bottomLeft.y);
 
                 bottomLeft = Camera.main.WorldToScreenPoint(GUIPauseRectOrigin.position);
                 topRight = Camera.main.WorldToScreenPoint(GUIPauseRectDest.position);
-                control2.btnPauseBounds = Rect.MinMaxRect(bottomLeft.x, topRight.y, topRight.x, bottomLeft.y);
+                controlJoystick.btnPauseBounds = Rect.MinMaxRect(bottomLeft.x, topRight.y, topRight.x, bottomLeft.y);
 
                 bottomLeft = Camera.main.WorldToScreenPoint(GUIFireWeaponRectOrigin.position);
                 topRight = Camera.main.WorldToScreenPoint(GUIFireWeaponRectDest.position);
-                control2.fireWeaponBounds = Rect.MinMaxRect(bottomLeft.x, topRight.y, topRight.x, bottomLeft.y);
-                control2.joystick = joystick;
+                controlJoystick.fireWeaponBounds = Rect.MinMaxRect(bottomLeft.x, topRight.y, topRight.x, bottomLeft.y);
+                controlJoystick.joystick = joystick;
                 joystick.gameObject.SetActive(true);
 
                 GUIChangeWeapon.enabled = true;
@@ -394,24 +394,24 @@ public class MasterGame : MonoBehaviour
 
                 // Drag mode uses the same button areas as touch mode but does not turn on the
                 // on-screen joystick.
-                ControlDrag control4 = (ControlDrag)player.GetComponent(typeof(ControlDrag));
-                control4.enabled = true;
-                control4.cam = Camera.main;
+                ControlDrag controlDrag = (ControlDrag)player.GetComponent(typeof(ControlDrag));
+                controlDrag.enabled = true;
+                controlDrag.cam = Camera.main;
 
                 GUIChangeWeapon.enabled = true;
                 GUIFireWeapon.enabled = true;
 
                 bottomLeft = Camera.main.WorldToScreenPoint(GUIWeaponRectOrigin.position);
                 topRight = Camera.main.WorldToScreenPoint(GUIWeaponRectDest.position);
-                control4.changeWeaponBounds = Rect.MinMaxRect(bottomLeft.x, topRight.y, topRight.x, bottomLeft.y);
+                controlDrag.changeWeaponBounds = Rect.MinMaxRect(bottomLeft.x, topRight.y, topRight.x, bottomLeft.y);
 
                 bottomLeft = Camera.main.WorldToScreenPoint(GUIPauseRectOrigin.position);
                 topRight = Camera.main.WorldToScreenPoint(GUIPauseRectDest.position);
-                control4.btnPauseBounds = Rect.MinMaxRect(bottomLeft.x, topRight.y, topRight.x, bottomLeft.y);
+                controlDrag.btnPauseBounds = Rect.MinMaxRect(bottomLeft.x, topRight.y, topRight.x, bottomLeft.y);
 
                 bottomLeft = Camera.main.WorldToScreenPoint(GUIFireWeaponRectOrigin.position);
                 topRight = Camera.main.WorldToScreenPoint(GUIFireWeaponRectDest.position);
-                control4.fireWeaponBounds = Rect.MinMaxRect(bottomLeft.x, topRight.y, topRight.x, bottomLeft.y);
+                controlDrag.fireWeaponBounds = Rect.MinMaxRect(bottomLeft.x, topRight.y, topRight.x, bottomLeft.y);
 
 
 

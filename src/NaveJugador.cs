@@ -56,7 +56,7 @@ using UnityEngine;
 	}
 
 	public void InitWeapons() {
-        GameObject temp;
+        GameObject weaponObject;
         PlayerWeapon weapon;
         int i = 0; //for WeaponsRack
 
@@ -68,11 +68,11 @@ using UnityEngine;
 	        
 	        foreach(WeaponStats _weaponStats in CatWeapons.weaponsRack.Values)
 	        {
-		        temp = Instantiate(_weaponStats.prefabWeapon, transform.position + _weaponStats.SpawnOffset, Quaternion.Euler(0, 90, 0)) as GameObject;
+		        weaponObject = Instantiate(_weaponStats.prefabWeapon, transform.position + _weaponStats.SpawnOffset, Quaternion.Euler(0, 90, 0)) as GameObject;
 
-		        temp.transform.parent = transform;
+		        weaponObject.transform.parent = transform;
 
-		        weapon = temp.GetComponent(typeof(PlayerWeapon)) as PlayerWeapon;
+		        weapon = weaponObject.GetComponent(typeof(PlayerWeapon)) as PlayerWeapon;
 		        weapon.audioFX = audio;
 				weapon.weaponStats = _weaponStats;
 

@@ -15,7 +15,7 @@ using UnityEngine;
 	
 	public void Start () {
 		GameObject go;
-		GameObject temp;
+		GameObject weaponObject;
 
 		cacheTransform = transform;
 				
@@ -27,11 +27,11 @@ using UnityEngine;
 		// The sidekick weapon must be selected before sidekickWeapon is read below.
 		catWeapons.ChangeSidekickWeapon(0, 0);
 
-        temp = Instantiate(CatWeapons.sidekickWeapon.prefabWeapon, transform.position + CatWeapons.sidekickWeapon.SpawnOffset, Quaternion.Euler(0, 90, 0)) as GameObject;
+        weaponObject = Instantiate(CatWeapons.sidekickWeapon.prefabWeapon, transform.position + CatWeapons.sidekickWeapon.SpawnOffset, Quaternion.Euler(0, 90, 0)) as GameObject;
 
-        temp.transform.parent = transform;
+        weaponObject.transform.parent = transform;
 
-        weapon = temp.GetComponent(typeof(PlayerWeapon)) as PlayerWeapon;
+        weapon = weaponObject.GetComponent(typeof(PlayerWeapon)) as PlayerWeapon;
         weapon.audioFX = playerShip.audio;
 		weapon.weaponStats = CatWeapons.sidekickWeapon;
 
