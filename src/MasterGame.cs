@@ -251,7 +251,7 @@ public class MasterGame : MonoBehaviour
     {
         player.isControllable = false;
 
-        if (musicManager != null) musicManager.CrossFadeSong(1);  //play track1
+        if (musicManager != null) musicManager.CrossFadeSong((int)SONGS.MISSION_COMPLETE);
 
         missionComplete.enabled = true;
         isGameOver = true;
@@ -298,7 +298,7 @@ public class MasterGame : MonoBehaviour
     public IEnumerator MissionFailed()
     {
 
-        if (musicManager != null) musicManager.CrossFadeSong(2);
+        if (musicManager != null) musicManager.CrossFadeSong((int)SONGS.MISSION_FAILED);
 
         Debug.Log("Player Killed");
 

@@ -65,7 +65,7 @@ public class guiOptions : MonoBehaviour
 		}
 		
 		//if connected show gamepad window
-		if(controlMode==0)
+		if(controlMode==(int)CONTROL_MODE.CONTROLLER)
 		{
 			controllerWindow.SetActive(true);
 			CheckControllers();
@@ -119,7 +119,7 @@ public class guiOptions : MonoBehaviour
 					
 				}
 				//if connected show gamepad window
-				if(controlMode==0)
+				if(controlMode==(int)CONTROL_MODE.CONTROLLER)
 				{
 					controllerWindow.SetActive(true);
 					CheckControllers();
