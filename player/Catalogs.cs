@@ -1,5 +1,5 @@
 // The catalog prefabs that every scene's components point at, as the editor's asset files hold
-// them: PLAN's small sample of ships, a sidekick, weapons and one chapter. Art is blank.
+// them: a small sample of ships, a sidekick, weapons and one chapter. Art is blank.
 using UnityEngine;
 
 public static class Catalogs

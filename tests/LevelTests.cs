@@ -199,7 +199,6 @@ public class LevelTests
         Play.Do("key Escape", "tap btnMenu", "wait 1");
         Assert.Equal("SHOP", Application.loadedLevelName);
     }
-    // ---- rules the jobs rest on ----
 
     [Fact]
     public void An_enemy_loses_the_damage_its_hit_names_flashes_red_then_dies_once_for_points_and_bonus_and_a_free_mover_leaving_the_screen_scores_nothing()
